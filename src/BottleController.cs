@@ -1,0 +1,21 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class BottleController : MonoBehaviour
+{
+    private bool activated = false;
+
+	void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (!activated && collision.rigidbody)
+        {
+            if (collision.rigidbody.velocity.magnitude > 700)
+            {
+                activated = true;
+                DNSoundManager.GetInstance().PlaySound("break_glass", 0.6f);
+                PlayState.GetInstance().CreateBottlePieces(transform.localPosition);
+                Destroy(this.gameObject);
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class iOSHapticFeedbackExample : MonoBehaviour {
+
+	void OnGUI()
+	{
+		// Casts 0 to 6 to the feedback type; buttons sit 60 pixels apart.
+		for (int i = 0; i < 7; ++i)
+		{
+			if (GUI.Button(new Rect(0,i*60, 300,50), "Trigger "+(iOSHapticFeedback.iOSFeedbackType)i))
+			{
+				iOSHapticFeedback.Instance.Trigger((iOSHapticFeedback.iOSFeedbackType)i);
+			}
+		}
+	}
+}
