@@ -4,6 +4,16 @@ public class ArrowRopeDestructorController : MonoBehaviour
 {
     public ArrowController context;
 
+    void OnTriggerEnter2D(Collider2D collider)
+    {
+        OnCollision(collider.tag, collider.gameObject);
+    }
+
+    void OnCollisionEnter2D(Collision2D collision)
+    {
+        OnCollision(collision.collider.tag, collision.collider.gameObject);
+    }
+
     void OnCollision(string tag, GameObject obj)
     {
         if (tag == "rope")

@@ -48,10 +48,7 @@ public class BillingManager : IStoreListener
             if (product != null && product.availableToPurchase)
 			{
 				storeController.InitiatePurchase(product);
-                if (!productToAction.ContainsKey(product_id_common))
-                {
-                    productToAction.Add(product_id_common, on_success);
-                }
+                productToAction[product_id_common] = on_success;
 			}
         }
     }

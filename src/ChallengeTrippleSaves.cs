@@ -13,7 +13,7 @@ public class ChallengeTrippleSaves : ChallengeBase {
 
 	public override ChallengeResult ReportAction(ChallengeAction action, int data)
 	{
-		if (action == ChallengeAction.saveHangman && data == 3) {
+		if (action == ChallengeAction.scorePointsAimedAndShot && data == 3) {
 			this.value++;
 		}
 

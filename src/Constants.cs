@@ -6,7 +6,7 @@ class Constants
 	public const float HAT_PROBABILITY = 0.5f;
 
 	//Прокрутка уровня
-	public static float VERT_SCROLL_TRANSITION_VALUE = SCREEN_HEIGHT * 1.5f;
+	public static float VERT_SCROLL_TRANSITION_VALUE; // SCREEN_HEIGHT * 1.5, set by GameStart once SCREEN_HEIGHT is known
 	public const float WRONG_DISTANCE_OFFSET = 300f;
 
 	//Глубина слоёв

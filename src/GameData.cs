@@ -312,7 +312,7 @@ public class GameData
         data.endlessGamesPlayed++;
 
         AchievementsManager.GetInstance().ReportScore(score);
-        AchievementsManager.GetInstance().ReportAchievementAction(AchievementActions.CHANGE_SCORE, score);
+        AchievementsManager.GetInstance().ReportAchievementAction(AchievementActions.REPORT_SCORE, score);
         gameplaysBeforeShare--;
 
         ReportHatChallengeAction(HatChallengeAction.endGameInEndlessMode, data.endlessGamesPlayed);
@@ -816,7 +816,7 @@ public class GameData
     public void OnVisitGame()
     {
         data.visitDates.Add(DateTime.Now);
-        ReportHatChallengeAction(HatChallengeAction.returnInDays, CalcPlayDaysInARow());
+        ReportHatChallengeAction(HatChallengeAction.playDay, CalcPlayDaysInARow());
     }
 
     public int CalcPlayDaysInARow()

@@ -18,7 +18,7 @@ public class LineGift : LineMessageBase
 		GameData.GetInstance().OnGiveGift();
 	}
 
-	void OnHideLine () {
+	public override void OnHideLine () {
 		resolver.SendMessage(MessageResolver.Event.activateGift);
 	}
 }

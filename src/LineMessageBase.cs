@@ -36,4 +36,6 @@ public class LineMessageBase : DNGameObject {
 	}
 
 	public virtual void Deactivate () { }
+
+	public virtual void OnHideLine () { }
 } 

@@ -15,7 +15,7 @@ public class LineUnlockHero : LineMessageBase
 		LoseState.GetInstance().GoUnlockNewSkin();
 	}
 
-	void OnHideLine () {
+	public override void OnHideLine () {
 		resolver.SendMessage(MessageResolver.Event.changeGold);
 	}
 }

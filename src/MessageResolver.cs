@@ -132,6 +132,7 @@ public sealed class MessageResolver : EmptyUpdatable {
 		line.transform.DOScaleY(0f, num).SetDelay(delay).OnComplete(delegate {
 			UnityEngine.Object.Destroy(line.gameObject);
 		});
+		line.OnHideLine();
 		if (on_complete != null) {
 			on_complete();
 		}

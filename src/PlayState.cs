@@ -1137,7 +1137,7 @@ public class PlayState : DNGameState
 			score += delta;
 		}
 
-		ReportChallengeAction (ChallengeAction.saveHangman, delta);
+		ReportChallengeAction (ChallengeAction.scorePointsAimedAndShot, delta);
 
 		switch (scoreAnimationPhase) {
 		case ScoreAnimationPhase.NO_ANIM:
@@ -1520,7 +1520,7 @@ public class PlayState : DNGameState
 
 			// CompleteChallenge runs before challenge.Complete(). It relies on
 			// IsChallengeCompleted still being false for that number to award the coins only once.
-			if (result == ChallengeResult.complete) {
+			if (result == ChallengeResult.completed) {
 				CompleteChallenge ();
 				challenge.Complete ();
 			} else if (result == ChallengeResult.failed) {

@@ -1,0 +1,6 @@
+/// <summary>
+/// An icon button with a pressed look.
+/// </summary>
+public class DNButtonUpDownIcon : DNButtonIcon
+{
+}

@@ -1,0 +1,12 @@
+public enum HatChallengeAction
+{
+	startRound,
+	score,
+	endGameInEndlessMode,
+	endGameInChallengeMode,
+	completeChallenge,
+	buyUpgrade,
+	unlockSkin,
+	resurrect,
+	playDay
+}

@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine's inspector attributes (Range, SerializeField): markers only.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class RangeAttribute : Attribute
+	{
+		public readonly float min;
+		public readonly float max;
+		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+}

@@ -1,0 +1,41 @@
+// Stand-in for UnityEngine's Color: RGBA floats in 0..1.
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Color : IEquatable<Color>
+	{
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+
+		public static Color white => new Color(1f, 1f, 1f, 1f);
+		public static Color black => new Color(0f, 0f, 0f, 1f);
+		public static Color clear => new Color(0f, 0f, 0f, 0f);
+
+		public static Color Lerp(Color x, Color y, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
+		}
+
+		public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
+		public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
+		public static Color operator *(Color x, Color y) => new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a);
+		public static Color operator *(Color x, float d) => new Color(x.r * d, x.g * d, x.b * d, x.a * d);
+		public static Color operator *(float d, Color x) => x * d;
+		public static Color operator /(Color x, float d) => new Color(x.r / d, x.g / d, x.b / d, x.a / d);
+		public static bool operator ==(Color x, Color y) => x.Equals(y);
+		public static bool operator !=(Color x, Color y) => !x.Equals(y);
+
+		public bool Equals(Color o) => r == o.r && g == o.g && b == o.b && a == o.a;
+		public override bool Equals(object o) => o is Color c && Equals(c);
+		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
+		public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
+	}
+}

@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine's Rect: x, y, width, height.
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Rect
+	{
+		public float x;
+		public float y;
+		public float width;
+		public float height;
+
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+
+		public Vector2 size => new Vector2(width, height);
+
+		public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
+		public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
+	}
+}

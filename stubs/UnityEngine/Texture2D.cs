@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine's Texture and Texture2D: a blank image that only knows its size.
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public int width { get; protected set; }
+		public int height { get; protected set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+		}
+	}
+}
