@@ -11,6 +11,8 @@ using UnityEngine.UI;
 public static class Program
 {
 	const float FRAME = 1f / 60f;
+	// Texts on the UI layer are drawn by the GUI camera at the origin, wherever they hang.
+	const int UI_LAYER = 5;
 
 	public static int Main (string[] args)
 	{
@@ -126,7 +128,7 @@ public static class Program
 			return;
 		var pos = c.transform.position;
 		var origin = Vector3.zero;
-		for (var p = c.transform.parent; p != null; p = p.parent)
+		for (var p = c.transform.parent; p != null && c.gameObject.layer != UI_LAYER; p = p.parent)
 			if (p.gameObject.name == "layer_hangmans" || p.gameObject.name == "layer_objects")
 				origin = camera;
 		if (Math.Abs (pos.x - origin.x) > 500 || Math.Abs (pos.y - origin.y) > 800)

@@ -54,7 +54,7 @@ public class LoseState : DNGameState
 			container.transform.DOLocalMoveY (0, 0.8f).SetEase (Ease.OutQuart).OnComplete (OnShowComplete);
 		}		
 
-		GameData.GetInstance ().ReportHatChallengeAction (HatChallengeAction.endGameInEndlessMode, GameData.GetInstance().GetGameplays());
+		GameData.GetInstance ().ReportHatChallengeAction (HatChallengeAction.endGameInEndlessMode, GameData.GetInstance().GetEndlessGameplays());
 		GameData.GetInstance ().ReportHatChallengeAction (HatChallengeAction.score, GameData.GetInstance().GetBestScore());
 
 		// Input is locked for 1.5 s only when a new-hat notice was scheduled, using that same

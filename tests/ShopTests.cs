@@ -271,13 +271,24 @@ public class ShopTests : IDisposable
 		Assert.Equal (new[] { "playstate", "mainmenustate" }, game.Screens ());
 		Assert.False (data.CheckNewHatUnlocked ());
 
-		// After a lost game the screen waits for the given delay.
-		data.ReportHatChallengeAction (HatChallengeAction.endGameInEndlessMode, 5);
-		Assert.True (data.CheckNewHatUnlocked (true, 1F));
-		game.Wait (0.5F);
-		Assert.Equal ("mainmenustate", game.Screens ().Last ());
-		game.Wait (1F);
-		Assert.True (game.Shows ("Play the endless mode 5 times"));
+		// Only endless games count toward "Play the endless mode 5 times": after a challenge game the fourth lost run
+		// does not open it, the fifth does once the lose screen's delay is over.
+		data.OnEndChallengeGame (new ChallengeCollectStars (2), false);
+		data.OnEndEndlessGame (1, 1);
+		data.OnEndEndlessGame (1, 1);
+		for (int endless = 4; endless <= 5; endless++) {
+			game.Tap (0F, 0F);
+			for (int i = 0; i < 3600 && game.Top<LoseState> () == null; i++)
+				game.Frames (1);
+			game.Wait (1F);
+			Assert.Equal ("losestate", game.Screens ().Last ());
+			game.Wait (1F);
+			Assert.Equal (endless == 5, game.Shows ("Play the endless mode 5 times"));
+			if (endless == 4) {
+				game.TapButton ("buttonRestart");
+				game.Wait (1F);
+			}
+		}
 		new GameRun (game.SaveFolder);
 		Assert.True (GameData.GetInstance ().IsHatUnlocked (1) && GameData.GetInstance ().IsHatUnlocked (12));
 	}
