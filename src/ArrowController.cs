@@ -162,7 +162,7 @@ public class ArrowController : MonoBehaviour
                 }
                 else
                 {
-                    body.angularVelocity = (b - a) / Time.fixedDeltaTime;
+                    body.angularVelocity = delta / Time.fixedDeltaTime;
                 }
             }
         }

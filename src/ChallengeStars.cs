@@ -8,7 +8,7 @@ public class ChallengeStars : ChallengeBase {
 	public ChallengeStars(int goal)
 	{
 		this.goal = goal;
-		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_SCORE").Replace("%", goal.ToString());
+		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_STARS").Replace("%", goal.ToString());
 	}
 
 	public override ChallengeResult ReportAction(ChallengeAction action, int data)

@@ -264,6 +264,9 @@ public class GameData
                 }catch(Exception e)
                 {
                     Debug.LogError("data doesn't exist, load first. " + e.Message);
+                    // Kept aside, as the next Save writes a new file over it.
+                    file.Close();
+                    File.Copy(fileName, fileName + ".bak", true);
                 }
                 file.Close();
             }
@@ -759,18 +762,18 @@ public class GameData
 
     public bool HasUpgradeToUnlock()
     {
-        if (GetNextArmorUpgradePrice() == -1 ||
-           GetNextAimUpgradePrice() == -1 ||
-           GetNextHealthUpgradePrice() == -1 ||
+        if (GetNextArmorUpgradePrice() == -1 &&
+           GetNextAimUpgradePrice() == -1 &&
+           GetNextHealthUpgradePrice() == -1 &&
            GetNextRainbowUpgradePrice() == -1)
         {
             return false;
         }
 
-        return (data.coins >= GetNextArmorUpgradePrice()) ||
-           (data.coins >= GetNextAimUpgradePrice()) ||
-           (data.coins >= GetNextHealthUpgradePrice()) ||
-           (data.coins >= GetNextRainbowUpgradePrice());
+        return (GetNextArmorUpgradePrice() != -1 && data.coins >= GetNextArmorUpgradePrice()) ||
+           (GetNextAimUpgradePrice() != -1 && data.coins >= GetNextAimUpgradePrice()) ||
+           (GetNextHealthUpgradePrice() != -1 && data.coins >= GetNextHealthUpgradePrice()) ||
+           (GetNextRainbowUpgradePrice() != -1 && data.coins >= GetNextRainbowUpgradePrice());
     }
 
     public void RemoveAds()
@@ -827,7 +830,7 @@ public class GameData
         for (int i = data.visitDates.Count - 2; i >= 0;i-- )
         {
             var day = data.visitDates[i];
-            var delta = last - day;
+            var delta = last.Date - day.Date;
             if (delta.Days == 0)
             {
             }

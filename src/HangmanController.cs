@@ -54,7 +54,7 @@ public class HangmanController : DNGameObject
 
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		// Drain per unit of time, jittered by up to 3% so characters on the same level do not die
 		// at the same instant.
 		dieSpeed = 0.06f * Random.Range(0.97f, 1.03f);
@@ -237,7 +237,7 @@ public class HangmanController : DNGameObject
 			if (!saved)
 				PlayState.GetInstance().ReportChallengeAction(ChallengeAction.injureHangman);
 
-			if (show_hint && !PlayState.GetInstance().IsChallenge()) {
+			if (show_hint && !saved && !PlayState.GetInstance().IsChallenge()) {
 				ShowBubbleHint();
 			}
 		}
@@ -349,6 +349,7 @@ public class HangmanController : DNGameObject
 			if (controller) {
 				controller.Run();
 			}
+			hat = null;
 		}
 	}
 }

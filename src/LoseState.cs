@@ -202,7 +202,7 @@ public class LoseState : DNGameState
 		photoPic.transform.localPosition = new Vector3 (-150, 200, z);
 		photoPic.transform.rotation = Quaternion.Euler (0, 0, 15);
 		photoPic.transform.DOLocalRotate (Vector3.zero, 0.3f).SetDelay (delay);
-		photoPic.transform.DOLocalMove (new Vector3 (buttonShare.transform.localPosition.x + 110, buttonShare.transform.position.y + 80, buttonShare.transform.localPosition.z + 0.3f), 0.5f).SetDelay (delay);
+		photoPic.transform.DOLocalMove (new Vector3 (buttonShare.transform.localPosition.x + 110, buttonShare.transform.localPosition.y + 80, buttonShare.transform.localPosition.z + 0.3f), 0.5f).SetDelay (delay);
 		photoPic.transform.DORotate (new Vector3 (0, 0, -30), 0.5f).SetDelay(delay);
 		photoPic.transform.DOScale (Vector3.one * 0.7f, 0.25f).SetDelay (delay).OnComplete (delegate {
 			buttonShare.gameObject.AddComponent<DNAnimatorShowScaleHint>();

@@ -673,10 +673,9 @@ public class PlayState : DNGameState
 		var arrow_go = CreateResource ("arrow", layerHangmans);
 		var arrow_controller = arrow_go.GetComponent<ArrowController> ();
 		try {
-			// Arrows ignore collisions with each other. Errors from destroyed arrows in the list
-			// are swallowed so firing is never blocked.
+			// Arrows ignore collisions with each other; destroyed arrows in the list are skipped.
 			foreach (var arrow in arrows) {
-				Collider2D collider = arrow.body.GetComponent<Collider2D> ();
+				Collider2D collider = arrow ? arrow.body.GetComponent<Collider2D> () : null;
 				if (arrow && collider) {
 					Physics2D.IgnoreCollision (arrow_controller.body.GetComponent<Collider2D> (), collider);
 				}
@@ -696,7 +695,8 @@ public class PlayState : DNGameState
 	{
 		base.ForceUpdateLogic (dt);
 
-		if (reportWinTimer != null)
+		// Ticked here only while another state is on top; UpdateLogic ticks it otherwise.
+		if (reportWinTimer != null && DNStateManager.GetInstance ().GetTopState () != this)
 			reportWinTimer.UpdateLogic (dt);
 	}
 

@@ -115,7 +115,7 @@ public class ShopState : DNGameState
 	{
 		bool hasAvailableUpgrades = GameData.GetInstance().HasUpgradeToUnlock();
 		// 200 coins is the same price that SkinsState.OnUnlockTouch charges for a random outfit.
-		bool hasAvailableSkins = GameData.GetInstance().GetCoins() >= 200;
+		bool hasAvailableSkins = GameData.GetInstance().HasLockedSkins() && GameData.GetInstance().GetCoins() >= 200;
 		if (this.exclamationUpgrades)
 		{
 			this.exclamationUpgrades.gameObject.SetActive(hasAvailableUpgrades);

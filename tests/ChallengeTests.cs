@@ -140,6 +140,18 @@ public class ChallengeTests
 		// A level left with its stars fails the all-stars rule.
 		Play (game, 9);
 		Assert.Equal (ChallengeResult.failed, new ChallengeLevelsAllStars (2).ReportAction (A.winLevelStartNext, 0));
+		// It is reported 0.1 s before the next level scrolls in, so until then a star still counts.
+		foreach (var rope in Object.FindObjectsOfType<BoxCollider2D> ().Where (c => c.gameObject.tag == "rope").ToList ())
+			PlayState.GetInstance ().KillRope (rope.gameObject, 1);
+		game.Wait (2.2F);
+		Assert.False (game.Shows ("Challenge failed"));
+		game.Wait (0.5F);
+		Assert.True (game.Shows ("Challenge failed"));
+
+		// Under fast die every character starts with 70% of its health.
+		Play (new GameRun (), 6);
+		var health = typeof(HangmanController).GetField ("health", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.All (PlayState.GetInstance ().GetComponentsInChildren<HangmanController> (), h => Assert.InRange ((float)health.GetValue (h), 0.6F, 0.7F));
 	}
 
 	[Fact]

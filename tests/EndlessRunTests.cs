@@ -266,6 +266,14 @@ public class EndlessRunTests
 		game.Frames (1);
 		arrow.OnHeadContact ("body", men [1].headBody.gameObject, men [1].headBody);
 		Assert.False (men [1].IsAlive ());
+
+		// Once saved on a first level, where the hint is still due, a hit takes nothing and shows no hint.
+		Run ();
+		var saved = Hanging ().Single ();
+		saved.Save ();
+		health = Health (saved);
+		saved.OnArrowDamage (false, null, Vector2.zero);
+		Assert.Equal (health, Health (saved));
 	}
 
 	[Fact]

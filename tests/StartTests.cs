@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
@@ -16,12 +17,20 @@ public class StartTests
 
 		new GameRun (game.SaveFolder);
 		Assert.False (GameData.GetInstance ().IsSoundOn ());
-		Assert.Equal (2, Visits ());
+		Assert.Equal (2, Visits ().Count);
+
+		// Late in the evening two days ago, early yesterday morning and today are three days in a row.
+		Visits ().Clear ();
+		Visits ().Add (DateTime.Today.AddDays (-2).AddHours (22));
+		Visits ().Add (DateTime.Today.AddDays (-1).AddHours (7));
+		GameData.GetInstance ().Save ();
+		new GameRun (game.SaveFolder);
+		Assert.True (HatChallenges.GetInstance ().all [8].IsCompleted ());
 	}
 
-	static int Visits ()
+	static IList Visits ()
 	{
 		var data = typeof(GameData).GetField ("data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (GameData.GetInstance ());
-		return ((IList)data.GetType ().GetField ("visitDates").GetValue (data)).Count;
+		return (IList)data.GetType ().GetField ("visitDates").GetValue (data);
 	}
 }
