@@ -17,12 +17,12 @@ public class AimDefault : MonoBehaviour, IAim
 
     public void Show()
     {
-        ((Renderer)sprite).enabled = true;
+        sprite.enabled = true;
     }
 
     public void Hide()
     {
-        ((Renderer)sprite).enabled = false;
+        sprite.enabled = false;
     }
 
     public void SetPosition(Vector3 pos)

@@ -89,11 +89,11 @@ public class ArrowController : MonoBehaviour
 
             if (soft)
             {
-                joint.limits = new JointAngleLimits2D() {min=-5, max=5};
+                joint.limits = new JointAngleLimits2D() {min=-Constants.STICK_IN_SOFT_LUFT_ANGLE, max=Constants.STICK_IN_SOFT_LUFT_ANGLE};
             }
             else
             {
-                joint.limits = new JointAngleLimits2D() {min=-8, max=8};
+                joint.limits = new JointAngleLimits2D() {min=-Constants.STICK_IN_LUFT_ANGLE, max=Constants.STICK_IN_LUFT_ANGLE};
             }
 
             switch(tag)
@@ -138,12 +138,12 @@ public class ArrowController : MonoBehaviour
     {
         if (!wasAnyContact && !isStickIn )
         {
-            var a = body.rotation;
-            var b = Utils.RadToGrad(Mathf.Atan2(body.velocity.y, body.velocity.x));
-            var delta = Mathf.DeltaAngle(a, b);
+            var angle = body.rotation;
+            var targetAngle = Utils.RadToGrad(Mathf.Atan2(body.velocity.y, body.velocity.x));
+            var delta = Mathf.DeltaAngle(angle, targetAngle);
             if (forced)
             {
-                body.rotation = b;
+                body.rotation = targetAngle;
             }
             else
             {
@@ -208,7 +208,7 @@ public class ArrowController : MonoBehaviour
         lastVelocity = body.velocity;
         // Culled past 540 units sideways or half a screen plus 40 below the camera; arrows above
         // it are kept.
-        if ( Mathf.Abs( body.transform.position.x - cullingCamera.transform.localPosition.x) > 500f + vipDelta
+        if ( Mathf.Abs( body.transform.position.x - cullingCamera.transform.localPosition.x) > Constants.FIELD_WIDTH / 2f + vipDelta
             || body.transform.position.y - cullingCamera.transform.localPosition.y < -Constants.SCREEN_HEIGHT / 2f - vipDelta)
         {
             PlayState.GetInstance().DestroyArrow(this);
@@ -243,7 +243,7 @@ public class ArrowController : MonoBehaviour
             return false;
         }
 
-        return lastVelocity.magnitude >= 800;
+        return lastVelocity.magnitude >= Constants.STICK_IN_MIN_VELOCITY;
     }
 
     public bool CanCutTheRope()
@@ -273,9 +273,9 @@ public class ArrowController : MonoBehaviour
         }
         if (wasAnyContact)
         {
-            return lastVelocity.magnitude >= 800;
+            return lastVelocity.magnitude >= Constants.INJURE_MIN_DAMAGE_VELOCITY_AFTER_CONTACT;
         }
-        return lastVelocity.magnitude >= 300;
+        return lastVelocity.magnitude >= Constants.INJURE_MIN_DAMAGE_VELOCITY;
     }
 
     public void SetVelocity(Vector2 velocity)

@@ -20,8 +20,7 @@ public class AudioPool
         // Unknown names return null instead of spawning, so callers must check the result.
         if (audioPool.prefabs.TryGetValue(prefab_name, out tr))
         {
-            AudioSource source = audioPool.Spawn(tr.gameObject.GetComponent<AudioSource>());
-            return source;
+            return audioPool.Spawn(tr.gameObject.GetComponent<AudioSource>());
         }
         return null;
     }

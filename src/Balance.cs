@@ -13,14 +13,14 @@ public static class Balance
 		levelsSequence = new List<List<int>>();
 		for (int i = 0; i < 4; i++)
 		{
-			List<int> list = new List<int>();
-			int num = Levels.GetInstance().GetLevelsByTier(i).Length;
-			for (int j = 0; j < num; j++)
+			List<int> sequence = new List<int>();
+			int levelCount = Levels.GetInstance().GetLevelsByTier(i).Length;
+			for (int j = 0; j < levelCount; j++)
 			{
-				list.Add(j);
+				sequence.Add(j);
 			}
-			IListExtensions.Shuffle(list);
-			levelsSequence.Add(list);
+			sequence.Shuffle();
+			levelsSequence.Add(sequence);
 		}
 		if (Constants.DEBUG_MODE)
 		{
@@ -32,11 +32,11 @@ public static class Balance
 	{
 		for (int i = 0; i < 4; i++)
 		{
-			int num = Levels.GetInstance().GetLevelsByTier(i).Length;
-			for (int j = 0; j < num; j++)
+			int levelCount = Levels.GetInstance().GetLevelsByTier(i).Length;
+			for (int j = 0; j < levelCount; j++)
 			{
 				Level level = Levels.GetInstance().GetLevelsByTier(i)[j];
-				for (int k = j + 1; k < num; k++)
+				for (int k = j + 1; k < levelCount; k++)
 				{
 					if (Levels.GetInstance().GetLevelsByTier(i)[k] == level)
 					{
@@ -49,44 +49,44 @@ public static class Balance
 
 	private static int CalcTierByRound(int round)
 	{
-		int num = 3;
+		int tier = 3;
 		if (round < 1)
 		{
-			num = 0;
+			tier = 0;
 		}
 		else if (round < 4)
 		{
-			num = 1;
+			tier = 1;
 		}
 		else if (round < 8)
 		{
-			num = 2;
+			tier = 2;
 		}
 		else if (UnityEngine.Random.value < 0.5f)
 		{
-			num = 3;
+			tier = 3;
 		}
 		else
 		{
-			num = 2;
+			tier = 2;
 		}
-		if (num < 0)
+		if (tier < 0)
 		{
-			num = 0;
+			tier = 0;
 		}
-		if (num > 3)
+		if (tier > 3)
 		{
-			num = 3;
+			tier = 3;
 		}
-		return num;
+		return tier;
 	}
 
 	public static Level GetLevelObjectByRound(int round)
 	{
-		int num = CalcTierByRound(round);
-		Level[] levelsByTier = Levels.GetInstance().GetLevelsByTier(num);
-		levelIterators[num] = (levelIterators[num] + 1) % levelsByTier.Length;
-		int index = levelsSequence[num][levelIterators[num]];
+		int tier = CalcTierByRound(round);
+		Level[] levelsByTier = Levels.GetInstance().GetLevelsByTier(tier);
+		levelIterators[tier] = (levelIterators[tier] + 1) % levelsByTier.Length;
+		int index = levelsSequence[tier][levelIterators[tier]];
 		return levelsByTier[index];
 	}
 }

@@ -15,7 +15,7 @@ public class BonusBowController : BonusControllerBase
             DNSoundManager.GetInstance().PlaySound("bubble");
 
             var rotationRad = Utils.GradToRad(transform.localRotation.eulerAngles.z);
-            var initialDirection = new Vector2(Mathf.Cos(rotationRad) * 1000.0f, Mathf.Sin(rotationRad) * 1000.0f);
+            var initialDirection = new Vector2(Mathf.Cos(rotationRad) * Constants.BONUS_ARROW_VELOCIY, Mathf.Sin(rotationRad) * Constants.BONUS_ARROW_VELOCIY);
             PlayState.GetInstance().CreateArrow(transform.localPosition, initialDirection);
             activate();
         }

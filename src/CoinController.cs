@@ -19,7 +19,7 @@ public class CoinController : BonusControllerBase
 	public bool isRainbow;
 
 	//время анимации свечения
-	const float time = 2.6f;
+	const float glowTime = 2.6f;
 
 	/*
 	 * Запускаем анимацию свечения
@@ -53,8 +53,8 @@ public class CoinController : BonusControllerBase
         {
             glow.transform.localScale = Vector3.one * 0.7f;
             glow.color = new Color(glow.color.r, glow.color.g, glow.color.b, 1);
-            glow.transform.DOScale(2.3f, time).SetDelay(delay).SetEase(Ease.Linear);
-            glow.DOFade(0, time).SetDelay(delay).SetEase(Ease.Linear).OnComplete(() => RunWave(glow, 0));
+            glow.transform.DOScale(2.3f, glowTime).SetDelay(delay).SetEase(Ease.Linear);
+            glow.DOFade(0, glowTime).SetDelay(delay).SetEase(Ease.Linear).OnComplete(() => RunWave(glow, 0));
         }
     }
 

@@ -10,9 +10,9 @@ public class CoinsEffect : MonoBehaviour {
 	public Text label;
 	public SpriteRenderer coinIcon;
 
-	public void SetText(int text)
+	public void SetText(int coins)
 	{
-		label.text = "+" + text;
+		label.text = "+" + coins;
 	}
 
 	void Start()

@@ -625,13 +625,13 @@ public class GameData
 
     }
 
-    public bool IsChallengeLocked(int num)
+    public bool IsChallengeLocked(int number)
     {
-        if (num == 0) return false;
-        if (data.unlockedChallenges.Contains(num)) return false;
+        if (number == 0) return false;
+        if (data.unlockedChallenges.Contains(number)) return false;
         if (data.challengesCompleted.Count == 0) return true;
         int max_challenge = data.challengesCompleted.Max();
-        return num > (max_challenge + 1);
+        return number > (max_challenge + 1);
     }
 
     public int GetNextArmorUpgradePrice()

@@ -11,7 +11,7 @@ public class GameStart : MonoBehaviour
 {
 	void Awake ()
 	{
-		Constants.SCREEN_HEIGHT = 1000f * Screen.height / Screen.width;
+		Constants.SCREEN_HEIGHT = Constants.FIELD_WIDTH * Screen.height / Screen.width;
 		Constants.ASPECT_RATIO = (float)Screen.height / Screen.width;
 		Constants.H_DIFF = (Constants.SCREEN_HEIGHT - Constants.ASSETS_HEIGHT) / 2f;
 		Constants.LONG_DEVICE = Constants.ASPECT_RATIO > 1.9f;

@@ -96,11 +96,11 @@ public class HangmanController : DNGameObject
 
 	public void Hide () {
 		hidden = true;
-		foreach(var a in allBodyPaths) {
-			Destroy(a);
+		foreach(var part in allBodyPaths) {
+			Destroy(part);
 		}
-		foreach (var a in ropeBottom) {
-			Destroy(a);
+		foreach (var segment in ropeBottom) {
+			Destroy(segment);
 		}
 		ropeBottom.Clear();
 	}
@@ -160,10 +160,10 @@ public class HangmanController : DNGameObject
 			for (int i = destroy_id + 1; i < rope.Count; i++) {
 				rope[i].GetComponent<Rigidbody2D>().mass = mass;
 			}
-			foreach(var i in ropeBottom) {
+			foreach(var segment in ropeBottom) {
 				// Copied into a local so each fade callback destroys its own segment.
-				GameObject seg = i;
-				i.GetComponent<SpriteRenderer>().DOFade(0, 0.3f).OnComplete(delegate() {
+				GameObject seg = segment;
+				segment.GetComponent<SpriteRenderer>().DOFade(0, 0.3f).OnComplete(delegate() {
 					Destroy(seg);
 				});				
 			}
@@ -174,8 +174,8 @@ public class HangmanController : DNGameObject
 
 	public void Rock() {
 		Vector2 vel = new Vector2(Random.Range(80f, 120f), 0f) * (Random.value < 0.5f?-1f:1f);
-		foreach(var b in allBodyPaths) {
-			b.GetComponent<Rigidbody2D>().velocity = vel;
+		foreach(var part in allBodyPaths) {
+			part.GetComponent<Rigidbody2D>().velocity = vel;
 		}
 	}
 
@@ -184,8 +184,8 @@ public class HangmanController : DNGameObject
 	/// afterwards.
 	/// </summary>
 	public void Save () {
-		foreach(var a in rope) {
-			Destroy(a.GetComponent<Collider2D>());		
+		foreach(var segment in rope) {
+			Destroy(segment.GetComponent<Collider2D>());		
 		}
 		saved = true;
 		if (healthBar) {

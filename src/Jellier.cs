@@ -7,10 +7,10 @@ public class Jellier : DNGameObject
 	float speed;
 	float origScale;
 	// Use this for initialization
-	public void Init ( SpriteRenderer ob,  float speed, float scale) {
+	public void Init ( SpriteRenderer sprite,  float speed, float scale) {
 		jellyScale = scale;
 		this.speed = speed;
-		obj = ob;
+		obj = sprite;
 		origScale = obj.transform.localScale.x;
 	}
 

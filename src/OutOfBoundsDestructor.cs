@@ -15,7 +15,7 @@ public class OutOfBoundsDestructor : MonoBehaviour {
 
 	public void Start() {
 		// Update reads body and cullingCamera, so Start and SetCamera must both run first.
-		body = base.GetComponent<Rigidbody2D>();
+		body = GetComponent<Rigidbody2D>();
 	}
 
 	public void SetCamera(Camera culling_camera) {
@@ -23,10 +23,9 @@ public class OutOfBoundsDestructor : MonoBehaviour {
 	}
 
 	private void Update() {
-		float dY = Constants.SCREEN_HEIGHT;
 		// Threshold is -H/2 - H, so with H = 1000 anything 1500 below the camera goes.
-		if (body.transform.position.y - cullingCamera.transform.localPosition.y < -Constants.SCREEN_HEIGHT / 2f - dY) {
-			UnityEngine.Object.Destroy(base.gameObject);
+		if (body.transform.position.y - cullingCamera.transform.localPosition.y < -Constants.SCREEN_HEIGHT / 2f - Constants.SCREEN_HEIGHT) {
+			UnityEngine.Object.Destroy(gameObject);
 		}
 	}
 }

@@ -165,7 +165,7 @@ public class PlayState : DNGameState
 
 		// The camera starts 300 units to the right. ScrollToFirstLevel adds the same 300 as
 		// extra_offset.
-		objectsCamera.transform.localPosition = new Vector3 (300F, 0);
+		objectsCamera.transform.localPosition = new Vector3 (Constants.FIRST_LEVEL_OFFSET_X, 0);
 	}
 
 	private void CreateAimingArrow ()
@@ -197,8 +197,8 @@ public class PlayState : DNGameState
 		bow.transform.DOComplete ();
 		bow.transform.Translate (new Vector3 (0F, 100F));
 
-		aimArrow.SetPosition (new Vector3 (bow.transform.localPosition.x, bow.transform.localPosition.y, -0.7F));
-		trajectory.SetPosition (new Vector3 (bow.transform.localPosition.x, bow.transform.localPosition.y, -0.7F));
+		aimArrow.SetPosition (new Vector3 (bow.transform.localPosition.x, bow.transform.localPosition.y, Constants.AIMING_ARROW_Z));
+		trajectory.SetPosition (new Vector3 (bow.transform.localPosition.x, bow.transform.localPosition.y, Constants.AIMING_ARROW_Z));
 	}
 
 	private void ParseLevel (Level level)
@@ -210,7 +210,7 @@ public class PlayState : DNGameState
 
 		isWaterLevel = level.water;
 
-		var level_clone = Instantiate (level.gameObject) as GameObject;
+		var level_clone = Instantiate (level.gameObject);
 		// Iterates children in reverse because ParseObject reparents them into layerHangmans,
 		// which removes them from the clone's child list. The clone is destroyed once they are
 		// moved out.
@@ -286,31 +286,31 @@ public class PlayState : DNGameState
 	{
 		switch (tag) {
 		case "dynamic_wood":
-			return 0.1F;
+			return Constants.DYNAMIC_WOOD_Z;
 		case "static_wood_back":
-			return 0.2F;
+			return Constants.STATIC_WOOD_BACK_Z;
 		case "static_wood_front":
-			return 0.15F;
+			return Constants.STATIC_WOOD_FRONT_Z;
 		case "static_brick":
-			return 0.3F;
+			return Constants.STATIC_BRICK_Z;
 		case "bonus_bow":
-			return -0.5F;
+			return Constants.BONUS_Z;
 		case "island":
-			return 0.13F;
+			return Constants.ISLAND_Z;
 		case "frontground":
-			return -0.4F;
+			return Constants.FRONTGROUND_Z;
 		case "background":
-			return 0.55F;
+			return Constants.BACKGROUND_Z;
 		}
 		return 0F;
 	}
 
-	private void CreateDefaultObject (Transform transform)
+	private void CreateDefaultObject (Transform child)
 	{
-		var copy = transform.gameObject;
+		var copy = child.gameObject;
 		copy.transform.SetParent (layerHangmans);
-		copy.transform.localPosition = transform.localPosition + cameraOffset;
-		copy.transform.localPosition = new Vector3 (copy.transform.localPosition.x, copy.transform.localPosition.y, GetZByTag (transform.tag));
+		copy.transform.localPosition = child.localPosition + cameraOffset;
+		copy.transform.localPosition = new Vector3 (copy.transform.localPosition.x, copy.transform.localPosition.y, GetZByTag (child.tag));
 		TryFlipTransformX (copy, copy.GetComponent<ScaleProtector>() ? false : true);
 		objectsOnCurrentScene.Add (copy);
 
@@ -330,7 +330,7 @@ public class PlayState : DNGameState
 		}
 	}
 
-	private void CreateCoin (Transform transform)
+	private void CreateCoin (Transform child)
 	{
 		GameObject copy;
 		float rainbow_star_chance = GameData.GetInstance().GetRainbowChance();
@@ -341,18 +341,18 @@ public class PlayState : DNGameState
 			copy = CreateResource ("coin", layerHangmans);
 		}
 		copy.transform.SetParent (layerHangmans);
-		copy.transform.localPosition = transform.localPosition + cameraOffset;
-		copy.transform.localPosition = new Vector3 (copy.transform.localPosition.x, copy.transform.localPosition.y, GetZByTag (transform.tag));
+		copy.transform.localPosition = child.localPosition + cameraOffset;
+		copy.transform.localPosition = new Vector3 (copy.transform.localPosition.x, copy.transform.localPosition.y, GetZByTag (child.tag));
 		TryFlipTransformX (copy, copy.GetComponent<ScaleProtector>() ? false : true);
 		objectsOnCurrentScene.Add (copy);
 	}
 
-	private void CreateBonusBow (Transform transform)
+	private void CreateBonusBow (Transform child)
 	{
-		var copy = transform.gameObject;
+		var copy = child.gameObject;
 		copy.transform.SetParent (layerHangmans);
-		copy.transform.localPosition = transform.localPosition + cameraOffset;
-		copy.transform.localPosition = new Vector3 (copy.transform.localPosition.x, copy.transform.localPosition.y, GetZByTag (transform.tag));
+		copy.transform.localPosition = child.localPosition + cameraOffset;
+		copy.transform.localPosition = new Vector3 (copy.transform.localPosition.x, copy.transform.localPosition.y, GetZByTag (child.tag));
 		TryFlipTransformX (copy, false);
 		if (mirroredLevel) {
 			// The bonus bow keeps its scale (TryFlipTransformX is called with false) but its
@@ -385,10 +385,10 @@ public class PlayState : DNGameState
 		objectsOnCurrentScene.Add (cloud_controller.gameObject);
 	}
 
-	private void InitBow (Transform transform)
+	private void InitBow (Transform child)
 	{
-		var pos = new Vector3(transform.localPosition.x, transform.localPosition.y, 0F) + cameraOffset;
-		var rotation = transform.localRotation;
+		var pos = new Vector3(child.localPosition.x, child.localPosition.y, 0F) + cameraOffset;
+		var rotation = child.localRotation;
 
 		if (mirroredLevel) {
 			// Reflects x across the camera centre: x' = 2*cameraOffset.x - x. Example: with centre
@@ -398,7 +398,7 @@ public class PlayState : DNGameState
 			// degrees.
 			rotation = Quaternion.Euler (rotation.eulerAngles.x, rotation.eulerAngles.y, 180F - rotation.eulerAngles.z);
 		}
-		bow.transform.DOLocalMove (new Vector3 (pos.x, pos.y, -0.6F), 1F);
+		bow.transform.DOLocalMove (new Vector3 (pos.x, pos.y, Constants.BOW_Z), 1F);
 		bow.transform.DOLocalRotate (rotation.eulerAngles, 1F);
 
 		// Set by CompleteBowMovingTween before the level loads, so the bow snaps to its new pose
@@ -436,7 +436,7 @@ public class PlayState : DNGameState
 		var hangman_controller = hangman_go.GetComponent<HangmanController> ();
 
 		hangman_controller.ApplySkin ();
-		if (round == 0 || UnityEngine.Random.value < 0.5F)
+		if (round == 0 || UnityEngine.Random.value < Constants.HAT_PROBABILITY)
 			hangman_controller.ApplyHat ();
 
 		var x_offset_to_rope = inclineLeft ? 10F : -10F;
@@ -445,8 +445,8 @@ public class PlayState : DNGameState
 
 		// The hangman hangs below its marker: 10 units per rope segment plus 38. Example: 5
 		// segments gives 88 units down.
-		hangman_go.transform.localPosition = marker_transform.localPosition + cameraOffset - new Vector3 (0F, rope_segments * 10F) - new Vector3 (0F, 38F);
-		hangman_go.transform.localPosition = new Vector3 (hangman_go.transform.localPosition.x, hangman_go.transform.localPosition.y, -0.3F);
+		hangman_go.transform.localPosition = marker_transform.localPosition + cameraOffset - new Vector3 (0F, rope_segments * Constants.ROPE_SEGMENT_SIZE) - new Vector3 (0F, 38F);
+		hangman_go.transform.localPosition = new Vector3 (hangman_go.transform.localPosition.x, hangman_go.transform.localPosition.y, Constants.HUMAN_Z);
 		hangmans.Add (hangman_controller);
 		// Reset to the full count on every hangman created, so the count covers only the current
 		// level. KillRope counts it down.
@@ -466,14 +466,14 @@ public class PlayState : DNGameState
 		// KillObject twice.
 		gameObjectsOnCurrentScene.Add (hangman_controller);
 
-		Vector2 hang_pos = (Vector2)hangman_controller.headBody.transform.localPosition;
+		Vector2 hang_pos = hangman_controller.headBody.transform.localPosition;
 		var segments = new List<GameObject> ();
 		for (int i = 0; i < rope_segments; ++i) {
 			var rope_seg = CreateResource ("rope_segment", hangman_controller.transform);
 			rope_seg.name = "rope_segment_" + i;
 			// Segments are stacked upward from the head at 10-unit spacing, starting 20 units
 			// above it.
-			rope_seg.transform.localPosition = new Vector3 (hang_pos.x - x_offset_to_rope, hang_pos.y + 10F * i - 20F, 0.5F);
+			rope_seg.transform.localPosition = new Vector3 (hang_pos.x - x_offset_to_rope, hang_pos.y + Constants.ROPE_SEGMENT_SIZE * i - 20F, Constants.ROPE_Z);
 			segments.Add (rope_seg);
 		}
 
@@ -517,7 +517,7 @@ public class PlayState : DNGameState
 				// timeBeforeCanShoot is set to 0.25s after each shot and counts down in
 				// UpdateLogic. It starts at -1 so the first shot is never blocked.
 				if (timeBeforeCanShoot < 0F) {
-					shootingPower = 10F;
+					shootingPower = Constants.MIN_SHOOTING_POWER;
 					startDragPoint = pos;
 					SetInputState (InputState.TAKE_AIM);
 					CheckWrongInput (pos);
@@ -543,20 +543,20 @@ public class PlayState : DNGameState
 			float angle = Utils.RadToGrad (Mathf.Atan2 (diff.y, diff.x));
 			// Under 10 units the direction is too noisy to rotate the bow. Under 50 units the shot
 			// is treated as cancelled, matching the check in OnMouseUp.
-			if (distance > 10F) {
+			if (distance > Constants.MIN_OFFSET_TO_UPDATE_BOW_ROTATION) {
 				aimArrow.SetRotation (angle);
 				trajectory.SetRotation (angle);
 				bow.transform.localRotation = Quaternion.Euler (0F, 0F, angle);
 			}
 
-			if (distance > 50F) {
+			if (distance > Constants.MIN_OFFSET_TO_START_STRETCH) {
 				// Power grows faster than linearly with drag distance. Example: distance 60 gives
 				// 10 + 60/7*1 ≈ 18.6. The result is then clamped to 10..60.
-				shootingPower = 10F + distance / 7F * Mathf.Pow (distance / 60F, 0.4F);
-				shootingPower = Mathf.Clamp (shootingPower, 10F, 60F);
+				shootingPower = Constants.MIN_SHOOTING_POWER + distance / 7F * Mathf.Pow (distance / 60F, 0.4F);
+				shootingPower = Mathf.Clamp (shootingPower, Constants.MIN_SHOOTING_POWER, Constants.MAX_SHOOTING_POWER);
 				// Normalized to 0..1 over the clamped power range. It drives the bow stretch and
 				// the yellow-to-red aim colour.
-				float stretch_power = (shootingPower - 10F) / 50F;
+				float stretch_power = (shootingPower - Constants.MIN_SHOOTING_POWER) / (Constants.MAX_SHOOTING_POWER - Constants.MIN_SHOOTING_POWER);
 
 				aimArrow.SetPower (shootingPower / 55F);
 				trajectory.SetPower (shootingPower / 55F);
@@ -596,7 +596,7 @@ public class PlayState : DNGameState
 		wasBadTutorialInput = false;
 
 		if (inputState == InputState.TAKE_AIM) {
-			if (Vector2.Distance (startDragPoint, pos) > 50F) {
+			if (Vector2.Distance (startDragPoint, pos) > Constants.MIN_OFFSET_TO_START_STRETCH) {
 				bow.Fire ();
 				SetInputState (InputState.WAIT_INPUT);
 				Vector2 diff = startDragPoint - new Vector3 (pos.x, pos.y);
@@ -608,7 +608,7 @@ public class PlayState : DNGameState
 				// hasArrowsLimit is set.
 				arrowsLimit--;
 				arrowsLimitText.text = arrowsLimit.ToString ();
-				timeBeforeCanShoot = 0.25F;
+				timeBeforeCanShoot = Constants.SHOOT_TIMEOUT;
 
 				if (tutorial != null && tutorial.IsFirstTime ()) {
 					if (checkSleepTimer != null) {
@@ -682,7 +682,7 @@ public class PlayState : DNGameState
 			}
 		} catch (Exception) {
 		}
-		arrow_go.transform.localPosition = new Vector3 (pos.x, pos.y, -0.35F);
+		arrow_go.transform.localPosition = new Vector3 (pos.x, pos.y, Constants.ARROW_Z);
 		arrow_controller.SetVelocity (velocity);
 		arrow_controller.SetCamera (objectsCamera);
 
@@ -783,7 +783,7 @@ public class PlayState : DNGameState
 	}
 
 	public void ShowFlyingStarPoints(Vector3 pos, int star_count) {
-		pos -= (Vector3)cameraOffset;
+		pos -= cameraOffset;
 		var score_x1 = CreateResource ("x1", layerHangmans);
 		score_x1.transform.position = pos + new Vector3 (0F, 80F);
 		score_x1.transform.localPosition = new Vector3 (score_x1.transform.localPosition.x, score_x1.transform.localPosition.y, -0.4F);
@@ -843,7 +843,7 @@ public class PlayState : DNGameState
 		var camera_offset = offset == Vector3.zero ? GetNextCameraOffset (level.water, first_level) : offset;
 
 		gameplayMode = gameplay;
-		float transition_time = gameplay ? 1.5F : 0.8F;
+		float transition_time = gameplay ? Constants.LEVEL_TRANSITION_TIME : Constants.INTERFACE_TRANSITION_TIME;
 		float transition_delay = gameplay ? 2.5F : 0F;
 
 		if (delay != -1F) {
@@ -870,7 +870,7 @@ public class PlayState : DNGameState
 
 
 
-		var extra_offset = first_level ? new Vector3 (300F, 0F) : Vector3.zero;
+		var extra_offset = first_level ? new Vector3 (Constants.FIRST_LEVEL_OFFSET_X, 0F) : Vector3.zero;
 		if (gameplay) {
 			round++;
 		}
@@ -920,22 +920,22 @@ public class PlayState : DNGameState
 	{
 		if (first_level) {
 			if (isWaterLevel) {
-				return new Vector3 (-1500F, 0F);
+				return new Vector3 (-Constants.HOR_SCROLL_TRANSITION_VALUE, 0F);
 			} else {
 				return new Vector3 (0F, -Constants.VERT_SCROLL_TRANSITION_VALUE);
 			}
 		} else {
 			if (isWaterLevel && next_water) {
-				return new Vector3 (1500F, 0F);
+				return new Vector3 (Constants.HOR_SCROLL_TRANSITION_VALUE, 0F);
 			} else if (isWaterLevel && !next_water) {
 				return new Vector3 (0F, Constants.VERT_SCROLL_TRANSITION_VALUE);
 			} else if (!isWaterLevel && next_water) {
 				return new Vector3 (0F, -Constants.VERT_SCROLL_TRANSITION_VALUE);
 			} else if (!isWaterLevel && !next_water) {
-				return new Vector3 (1500F, 0F);
+				return new Vector3 (Constants.HOR_SCROLL_TRANSITION_VALUE, 0F);
 			}
 		}
-		return new Vector3 (1500F, 0F);
+		return new Vector3 (Constants.HOR_SCROLL_TRANSITION_VALUE, 0F);
 	}
 
 	private Level GetNextLevel ()
@@ -1002,7 +1002,7 @@ public class PlayState : DNGameState
 		SetGamePlayState (GamePlayState.TRANSITION);
 
 		gameplayMode = true;
-		objectsCamera.transform.DOLocalMove ((cameraOffset), 0.9F).SetEase (Ease.OutQuart).OnComplete (() => {
+		objectsCamera.transform.DOLocalMove (cameraOffset, 0.9F).SetEase (Ease.OutQuart).OnComplete (() => {
 			SetGamePlayState (GamePlayState.NORMAL);
 		});
 
@@ -1015,7 +1015,7 @@ public class PlayState : DNGameState
 
 		// A press carried over from the menu starts aiming at once. It must be away from the bow,
 		// must not be the out-of-bounds sentinel, and no tutorial may be running.
-		if (Vector2.Distance (mouse_pos, bow.transform.localPosition) > 300F && mouse_pos != Constants.OUT_OF_BOUNDS_POS && tutorial == null) {
+		if (Vector2.Distance (mouse_pos, bow.transform.localPosition) > Constants.WRONG_DISTANCE_OFFSET && mouse_pos != Constants.OUT_OF_BOUNDS_POS && tutorial == null) {
 			OnMouseDown (mouse_pos);
 		}
 
@@ -1171,7 +1171,7 @@ public class PlayState : DNGameState
 	public void SpawnSoul (Vector3 pos)
 	{
 		var soul_go = CreateResource ("soul", layerHangmans);
-		soul_go.transform.localPosition = new Vector3 (pos.x, pos.y, -0.55F);
+		soul_go.transform.localPosition = new Vector3 (pos.x, pos.y, Constants.SOUL_Z);
 		var soul_controller = soul_go.GetComponent<SoulController> (); 
 		soul_controller.SetX (pos.x);
 		objectsOnCurrentScene.Add (soul_go);
@@ -1430,7 +1430,7 @@ public class PlayState : DNGameState
 
 			for (int i = 0; i < 3; ++i) {
 				var water_splash = CreateResource ("water_splash", layerHangmans);
-				water_splash.transform.localPosition = new Vector3 (pos.x, pos.y, -0.39F);
+				water_splash.transform.localPosition = new Vector3 (pos.x, pos.y, Constants.WATER_SPLASH_Z);
 				objectsOnCurrentScene.Add (water_splash);
 				water_splash.GetComponent<SplashController> ().SetVelocity (velocity.magnitude);
 			}
@@ -1485,7 +1485,7 @@ public class PlayState : DNGameState
 
 	public Sprite GetChallengeIconSprite (ChallengeIconID icon_id)
 	{
-		var dict = new Dictionary<ChallengeIconID, Sprite> {
+		var icons = new Dictionary<ChallengeIconID, Sprite> {
 			{ ChallengeIconID.stars, challengeIconStars },
 			{ ChallengeIconID.score, challengeIconScore },
 			{ ChallengeIconID.levels, challengeIconLevels },
@@ -1497,11 +1497,11 @@ public class PlayState : DNGameState
 			{ ChallengeIconID.ducks, challengeIconDucks },
 			{ ChallengeIconID.frogs, challengeIconFrogs },
 		};
-		if (!dict.ContainsKey(icon_id)) {
+		if (!icons.ContainsKey(icon_id)) {
 			Debug.LogWarning ("no icon id for " + icon_id);
 		}
 		// Logs the missing id first. The indexer still throws for an id not in the table.
-		return dict [icon_id];
+		return icons [icon_id];
 	}
 
 	public void ReportChallengeAction (ChallengeAction action, int data = 0)
@@ -1747,7 +1747,7 @@ public class PlayState : DNGameState
 		// Only during the first, non-challenge level with no score. A press within 300 units of
 		// the bow is treated as a mistake, and the tutorial hand is shown instead of aiming.
 		if (score == 0 && challenge == null) {
-			if (Vector2.Distance(new Vector2(bow.transform.localPosition.x, bow.transform.localPosition.y), pos) < 300F) {
+			if (Vector2.Distance(new Vector2(bow.transform.localPosition.x, bow.transform.localPosition.y), pos) < Constants.WRONG_DISTANCE_OFFSET) {
 				wasBadTutorialInput = true;
 				SetInputState (InputState.WAIT_INPUT);
 				if (tutorial == null) {

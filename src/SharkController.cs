@@ -22,7 +22,7 @@ public class SharkController : MonoBehaviour {
 		// Starts 700 off to one side and 100 lower, then swims in over 3 s. The exit tween waits 1
 		// s after arriving.
 		base.transform.localPosition = origPos + new Vector3(700f * dir, -100f);
-		base.transform.DOLocalMove(origPos, 3f, false).SetDelay(delay).OnStart(new TweenCallback(OnStart));
+		base.transform.DOLocalMove(origPos, 3f, false).SetDelay(delay).OnStart(OnStart);
 		base.transform.DOLocalMove(origPos + new Vector3(-700f * dir, -100f), 3f, false).SetDelay(4f + delay);
 	}
 

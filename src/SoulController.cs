@@ -28,11 +28,9 @@ public class SoulController : MonoBehaviour {
 	}
 
 	private void Start() {
-		SpriteRenderer[] componentsInChildren = base.GetComponentsInChildren<SpriteRenderer>();
-		for (int i = 0; i < componentsInChildren.Length; i++) {
-			SpriteRenderer spriteRenderer = componentsInChildren[i];
-			spriteRenderer.color = new Color(1f, 1f, 1f, 0f);
-			spriteRenderer.DOFade(1f, 0.5f);
+		foreach (SpriteRenderer sprite in base.GetComponentsInChildren<SpriteRenderer>()) {
+			sprite.color = new Color(1f, 1f, 1f, 0f);
+			sprite.DOFade(1f, 0.5f);
 		}
 	}
 
@@ -40,12 +38,12 @@ public class SoulController : MonoBehaviour {
 		liveTime += Time.deltaTime;
 		previousPos = base.transform.localPosition;
 		// Rises 250 units/s, so about 1250 over its life. It sways ±40 around x.
-		base.transform.localPosition = new Vector3(x + Mathf.Sin(liveTime * 3f) * 40f, base.transform.localPosition.y + Time.deltaTime * 250f, -0.55f);
-		Vector3 vector = base.transform.localPosition - previousPos;
+		base.transform.localPosition = new Vector3(x + Mathf.Sin(liveTime * 3f) * 40f, base.transform.localPosition.y + Time.deltaTime * velY, Constants.SOUL_Z);
+		Vector3 motion = base.transform.localPosition - previousPos;
 		// Halving the sideways motion softens the lean. The -90 turns an upward-pointing sprite
 		// along the path.
-		vector.x *= 0.5f;
-		base.transform.localRotation = Quaternion.Euler(0f, 0f, Utils.RadToGrad(Mathf.Atan2(vector.y, vector.x)) - 90f);
+		motion.x *= 0.5f;
+		base.transform.localRotation = Quaternion.Euler(0f, 0f, Utils.RadToGrad(Mathf.Atan2(motion.y, motion.x)) - 90f);
 		leftWing.transform.localRotation = Quaternion.Euler(0f, 0f, Mathf.Sin(liveTime * 18f) * 15f);
 		rightWing.transform.localRotation = Quaternion.Euler(0f, 0f, Mathf.Sin(liveTime * 18f) * -15f);
 		if (liveTime > 5f) {

@@ -68,7 +68,7 @@ public class Trajectory : MonoBehaviour, IAim
     {
         // Upgrade level 0 shows a fifth of the dots, level 4 all of them.
         int shown = dots.Length * (GameData.GetInstance().GetAimUpgradeLevel() + 1) / 5;
-        Vector2 offset = (Vector2)transform.localPosition;
+        Vector2 offset = transform.localPosition;
         for (int i = 0; i < dots.Length; i++)
         {
             float t = (i + 1) * DOT_TIME;
