@@ -27,8 +27,8 @@ public class ChallengeDescriptionState : DNGameState {
 	}
 
 	public override void Init() {
-		buttonPlay.SetHandler(new Action(RunChallenge));
-		buttonClose.SetHandler(new Action(OnCloseTouch));
+		buttonPlay.SetHandler(RunChallenge);
+		buttonClose.SetHandler(OnCloseTouch);
 	}
 
 	/// <summary>
@@ -48,7 +48,7 @@ public class ChallengeDescriptionState : DNGameState {
 	private void OnCloseTouch() {
 		// Lets the hide tweens play for 0.7 s before the state is popped.
 		RunHideGuiTweens();
-		base.AddGameObject(new DNTimer(delegate {
+		AddGameObject(new DNTimer(delegate {
 			DNStateManager.GetInstance().PopState();
 		}, 0.7f, 1));
 	}

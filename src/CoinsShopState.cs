@@ -108,7 +108,7 @@ public class CoinsShopState : DNGameState
 		// Buttons are disabled first so a second tap during the 0.8 s slide cannot pop twice.
 		DisableAllButtons ();
 		MainMenuState.GetInstance ().ScrollBack ();
-		allContainer.transform.DOLocalMoveX (1500, 0.8f).OnComplete (DNStateManager.GetInstance().PopState);
+		allContainer.transform.DOLocalMoveX (Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME).OnComplete (DNStateManager.GetInstance().PopState);
 		ShopState.GetInstance().GoMainMenu();
 	}
 }

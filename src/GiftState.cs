@@ -81,7 +81,7 @@ public class GiftState : DNGameState
 		// The gift state is popped after 0.8 s, matching the scroll duration.
 		AddGameObject(new DNTimer(delegate {
 			DNStateManager.GetInstance().PopState();
-        }, 0.80f, 1));
+        }, Constants.INTERFACE_TRANSITION_TIME, 1));
 	}
 
 	void ShowPrize()

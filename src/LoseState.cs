@@ -47,11 +47,11 @@ public class LoseState : DNGameState
 
 		// Water levels slide in from the right. All others rise from 1.5 screen heights below.
 		if (PlayState.GetInstance ().IsWaterLevel ()) {
-			container.transform.localPosition = new Vector3 (1500, 0);
-			container.transform.DOLocalMoveX (0, 0.8f).SetEase (Ease.OutQuart).OnComplete (OnShowComplete);
+			container.transform.localPosition = new Vector3 (Constants.HOR_SCROLL_TRANSITION_VALUE, 0);
+			container.transform.DOLocalMoveX (0, Constants.INTERFACE_TRANSITION_TIME).SetEase (Ease.OutQuart).OnComplete (OnShowComplete);
 		} else {
 			container.transform.localPosition = new Vector3 (0, -Constants.SCREEN_HEIGHT * 1.5f);
-			container.transform.DOLocalMoveY (0, 0.8f).SetEase (Ease.OutQuart).OnComplete (OnShowComplete);
+			container.transform.DOLocalMoveY (0, Constants.INTERFACE_TRANSITION_TIME).SetEase (Ease.OutQuart).OnComplete (OnShowComplete);
 		}		
 
 		GameData.GetInstance ().ReportHatChallengeAction (HatChallengeAction.endGameInEndlessMode, GameData.GetInstance().GetEndlessGameplays());
@@ -151,7 +151,7 @@ public class LoseState : DNGameState
 
 		blinkPic = Utils.CreateSprite ("white");
 		// Stretches the white sprite to 1000 wide by the screen height for a full-screen flash.
-		blinkPic.transform.localScale = new Vector3 (1000 / blinkPic.bounds.size.x, Constants.SCREEN_HEIGHT / blinkPic.bounds.size.y);
+		blinkPic.transform.localScale = new Vector3 (Constants.FIELD_WIDTH / blinkPic.bounds.size.x, Constants.SCREEN_HEIGHT / blinkPic.bounds.size.y);
 		blinkPic.transform.localPosition = new Vector3 (0, 0, 0);
 		blinkPic.color = new Color (1, 1, 1, 0);
 		blinkPic.DOFade (1, 0.15f).OnComplete (OnBlinkMiddle);
@@ -179,20 +179,20 @@ public class LoseState : DNGameState
         pic.transform.SetParent(photoPic.transform);
         pic.transform.localPosition = new Vector3(0, 0, -0.05f);
 
-        SpriteRenderer white = Utils.CreateSprite("white");
+        SpriteRenderer border = Utils.CreateSprite("white");
         // A black border 3 units larger than the photo, placed behind it by z order.
-        white.transform.localScale = new Vector3(253 / white.bounds.size.x, (renderer.bounds.size.y + 3) / white.bounds.size.y);
-        white.color = new Color(0, 0, 0);
-        white.transform.SetParent(photoPic.transform);
-        white.transform.localPosition = new Vector3(0, 0, -0.02f);
+        border.transform.localScale = new Vector3(253 / border.bounds.size.x, (renderer.bounds.size.y + 3) / border.bounds.size.y);
+        border.color = new Color(0, 0, 0);
+        border.transform.SetParent(photoPic.transform);
+        border.transform.localPosition = new Vector3(0, 0, -0.02f);
 
-        SpriteRenderer white2 = Utils.CreateSprite("white");
+        SpriteRenderer frame = Utils.CreateSprite("white");
         // A white frame, wider and 100 units taller, shifted down by 30, which gives the
         // instant-photo bottom margin.
-        white2.transform.localScale = new Vector3(290 / white2.bounds.size.x, (renderer.bounds.size.y + 100) / white2.bounds.size.y);
-        white2.color = new Color(1, 1, 1);
-        white2.transform.SetParent(photoPic.transform);
-        white2.transform.localPosition = new Vector3(0, -30, -0.01f);
+        frame.transform.localScale = new Vector3(290 / frame.bounds.size.x, (renderer.bounds.size.y + 100) / frame.bounds.size.y);
+        frame.color = new Color(1, 1, 1);
+        frame.transform.SetParent(photoPic.transform);
+        frame.transform.localPosition = new Vector3(0, -30, -0.01f);
 
         float z = -0.3f;
 		// The photo stays tilted in the middle for 3 s, then flies to the share button and
@@ -228,7 +228,7 @@ public class LoseState : DNGameState
 		PlayState.GetInstance().ScrollToFirstLevel();
 		// Sliding right with the mesh, this state is replaced by the main menu once the 0.8 s move
 		// completes.
-		container.transform.DOLocalMoveX (1500, 0.8f).OnComplete (OnMainMenuTransitionComplete);
+		container.transform.DOLocalMoveX (Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME).OnComplete (OnMainMenuTransitionComplete);
 		scrollingToAnotherState = true;
 		KillPhoto ();
 	}
@@ -256,7 +256,7 @@ public class LoseState : DNGameState
 	public void GoUnlockNewSkin()
 	{
 		// Slides out left, and the random skin is picked only after the slide completes.
-		container.transform.DOLocalMoveX(-1500, 0.8f).OnComplete(OnUnlockNewSkinTransitionComplete);
+		container.transform.DOLocalMoveX(-Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME).OnComplete(OnUnlockNewSkinTransitionComplete);
 		PlayState.GetInstance ().ScrollToEmptyLevel (Constants.OFFSET_RIGHT);
 		scrollingToAnotherState = true;
 	}
@@ -286,7 +286,7 @@ public class LoseState : DNGameState
 	{
 		comeBackEvent = come_back_event;
 
-		container.transform.DOLocalMoveX (-1500, 0.8f);
+		container.transform.DOLocalMoveX (-Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME);
 		PlayState.GetInstance().ScrollToGiftLevel();
 		GiftState state = (GiftState)DNStateManager.GetInstance().PushState("prefabs/states/giftstate");
 		state.SetInitData(gift_value, true, ShopState.Section.Skins);
@@ -298,7 +298,7 @@ public class LoseState : DNGameState
 		// Any running container tween is killed so the slide back is not fought by an earlier
 		// move.
 		container.transform.DOKill(false);
-		container.transform.DOLocalMoveX(0, 0.8f).SetEase(Ease.OutQuart).OnComplete(OnScrollBackFinished);
+		container.transform.DOLocalMoveX(0, Constants.INTERFACE_TRANSITION_TIME).SetEase(Ease.OutQuart).OnComplete(OnScrollBackFinished);
 		PlayState.GetInstance().ScrollToEmptyLevel(Constants.OFFSET_LEFT);
 		scrollingToAnotherState = true;
     }

@@ -75,7 +75,7 @@ public class MainMenuState : DNGameState
         allContainer.transform.DOKill();
         // Slides the menu 1500 units to the left over 0.8 s while the level scrolls right, making
         // room for the pushed state.
-        allContainer.transform.DOLocalMoveX(-1500f, 0.8f).SetEase(Ease.InOutCubic);
+        allContainer.transform.DOLocalMoveX(-Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME).SetEase(Ease.InOutCubic);
 
         PlayState.GetInstance().ScrollToEmptyLevel(Constants.OFFSET_RIGHT);
 
@@ -85,7 +85,7 @@ public class MainMenuState : DNGameState
     private void OnHatsTouch()
     {
         allContainer.transform.DOKill();
-        allContainer.transform.DOLocalMoveX(-1500f, 0.8f).SetEase(Ease.InOutCubic);
+        allContainer.transform.DOLocalMoveX(-Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME).SetEase(Ease.InOutCubic);
 
         PlayState.GetInstance().ScrollToEmptyLevel(Constants.OFFSET_RIGHT);
 
@@ -98,13 +98,13 @@ public class MainMenuState : DNGameState
     public void SetOutOfScreen()
     {
         allContainer.transform.DOKill();
-        allContainer.transform.localPosition = new Vector3(-1500f, allContainer.transform.localPosition.y, allContainer.transform.localPosition.z);
+        allContainer.transform.localPosition = new Vector3(-Constants.HOR_SCROLL_TRANSITION_VALUE, allContainer.transform.localPosition.y, allContainer.transform.localPosition.z);
     }
 
     private void OnChallengesTouch()
     {
         allContainer.transform.DOKill();
-        allContainer.transform.DOLocalMoveX(-1500f, 0.8f).SetEase(Ease.InOutCubic);
+        allContainer.transform.DOLocalMoveX(-Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME).SetEase(Ease.InOutCubic);
 
         PlayState.GetInstance().ScrollToEmptyLevel(Constants.OFFSET_RIGHT);
 
@@ -114,7 +114,7 @@ public class MainMenuState : DNGameState
     private void OnOptionsTouch()
     {
         allContainer.transform.DOKill();
-        allContainer.transform.DOLocalMoveX(-1500f, 0.8f).SetEase(Ease.InOutCubic);
+        allContainer.transform.DOLocalMoveX(-Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME).SetEase(Ease.InOutCubic);
 
         PlayState.GetInstance().ScrollToEmptyLevel(Constants.OFFSET_RIGHT);
 
@@ -128,7 +128,7 @@ public class MainMenuState : DNGameState
     public void ScrollBack()
     {
         allContainer.transform.DOKill();
-        allContainer.transform.DOLocalMoveX(0f, 0.8f).SetEase(Ease.InOutCubic);
+        allContainer.transform.DOLocalMoveX(0f, Constants.INTERFACE_TRANSITION_TIME).SetEase(Ease.InOutCubic);
 
         PlayState.GetInstance().ScrollToFirstLevel();
     }
@@ -170,7 +170,7 @@ public class MainMenuState : DNGameState
         blinkPic = Utils.CreateSprite("white");
         // Stretches the sprite to 1000 units wide and the full screen height, whatever the
         // sprite's native size.
-        blinkPic.transform.localScale = new Vector3(1000 / blinkPic.bounds.size.x,
+        blinkPic.transform.localScale = new Vector3(Constants.FIELD_WIDTH / blinkPic.bounds.size.x,
                                               Constants.SCREEN_HEIGHT / blinkPic.bounds.size.y);
         Utils.InitZ(blinkPic.transform, -0.1f);
         blinkPic.color = new Color(1f, 1f, 1f, 0f);

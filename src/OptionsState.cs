@@ -67,7 +67,7 @@ public class OptionsState : DNGameState
         MainMenuState.GetInstance().ScrollBack();
         RunHideGuiTweens();
         // Pops after 0.8 s, once per timer, matching the length of ScrollBack and the hide tweens.
-        AddGameObject(new DNTimer(DNStateManager.GetInstance().PopState, 0.8f, 1));
+        AddGameObject(new DNTimer(DNStateManager.GetInstance().PopState, Constants.INTERFACE_TRANSITION_TIME, 1));
     }
 
     public override void OnAndroidBackTouch()

@@ -58,11 +58,11 @@ public class SelectChallengeState : DNSwipableGameState
 		// button.
 		screensCount = allCount / (columnsCount * rowsCount);
 
-		// Spacing is 170 units; stY is the x of the first column and stX the y of the top row,
+		// Spacing is 170 units; startX is the x of the first column and startY the y of the top row,
 		// e.g. 4 columns gives x -255 to 255.
-		float stY = -(columnsCount - 1) / 2f * 170;
-		float stX = (rowsCount - 1) / 2f * 170 + 130;
-		for (int numScreens = 0; numScreens < screensCount; ++numScreens)
+		float startX = -(columnsCount - 1) / 2f * 170;
+		float startY = (rowsCount - 1) / 2f * 170 + 130;
+		for (int screen = 0; screen < screensCount; ++screen)
 		{
 			for (int c = 0; c < columnsCount; ++c)
 			{
@@ -82,14 +82,14 @@ public class SelectChallengeState : DNSwipableGameState
 						button.SetLocked();
 					}
 
-					button.transform.localPosition = new Vector3(stY + r * 170 + numScreens * 1000, stX - c * 170);
+					button.transform.localPosition = new Vector3(startX + r * 170 + screen * 1000, startY - c * 170);
 					
 					AddGuiObject(button);
 					AddGameObject(button);
 					// Copy of the counter so each lambda captures its own index, not the final
 					// loop value.
-					int tmp = _counter;
-					button.SetHandler(() => OnChallengeTouch(tmp));
+					int challengeNumber = _counter;
+					button.SetHandler(() => OnChallengeTouch(challengeNumber));
 					
 					++_counter;
 				}
@@ -106,7 +106,7 @@ public class SelectChallengeState : DNSwipableGameState
 			for (int i = 0; i < screensCount; ++i)
 			{
 				SetCurrentScreen(i);
-				bool _found = true;
+				bool allCompleted = true;
 				for (int c = 0; c < columnsCount; ++c)
 				{
 					for (int r = 0; r < rowsCount; ++r)
@@ -116,13 +116,13 @@ public class SelectChallengeState : DNSwipableGameState
 							// Setting c past its limit also ends the outer loop after break,
 							// leaving counter at the first uncompleted challenge.
 							c = 1000;
-							_found = false;
+							allCompleted = false;
 							break;
 						}
 						++counter;
 					}
 				}
-				if (!_found)
+				if (!allCompleted)
 					break;
 			}
 		}
@@ -283,7 +283,7 @@ public class SelectChallengeState : DNSwipableGameState
 		DisableAllButtons();
 		MainMenuState.GetInstance().ScrollBack();
 		// PopState runs only after the container has slid out; hidding blocks input meanwhile.
-		allContainer.transform.DOLocalMoveX(1500, 0.8f).OnComplete(DNStateManager.GetInstance().PopState);
+		allContainer.transform.DOLocalMoveX(Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME).OnComplete(DNStateManager.GetInstance().PopState);
 		buttonsLayer.transform.DOKill();
 		HideLeftButtons();
 	}
@@ -292,7 +292,7 @@ public class SelectChallengeState : DNSwipableGameState
 	{
 		int _counter = 0;
 		// Hides every button on pages before currentScreen, 16 per page.
-		for (int numScreens = 0; numScreens < currentScreen; ++numScreens)
+		for (int screen = 0; screen < currentScreen; ++screen)
 		{
 			for (int c = 0; c < rowsCount; ++c)
 			{

@@ -13,8 +13,8 @@ public class SelectHatState : DNSwipableGameState
     public GameObject allContainer;
 
     const float iconsDistanceX = 250;
-    const float minBallScale = 1.1f;
-    const float maxBallScale = 3f;
+    const float minIconScale = 1.1f;
+    const float maxIconScale = 3f;
     const float maxSpeed = 2000;
     const float minSpeed = 350;
     public DNGuiObject buttonLock;
@@ -36,10 +36,7 @@ public class SelectHatState : DNSwipableGameState
     float accelX = 2500f;
 
     List<GameObject> icons = new List<GameObject>();
-    /// <summary>
-    /// Holds the result of IsHatUnlocked, so true means unlocked despite the name.
-    /// </summary>
-    List<bool> iconsLocked = new List<bool>();
+    List<bool> iconsUnlocked = new List<bool>();
 
     bool showing = true;
 
@@ -54,7 +51,7 @@ public class SelectHatState : DNSwipableGameState
 
 		for (int i = 0; i < Hats.instance.hats.Length; ++i)
 		{
-			bool locked = GameData.GetInstance().IsHatUnlocked(i);
+			bool unlocked = GameData.GetInstance().IsHatUnlocked(i);
 
 			GameObject _icon = new GameObject();
 			_icon.transform.SetParent(layer);
@@ -63,30 +60,30 @@ public class SelectHatState : DNSwipableGameState
 			{
 				_icon.AddComponent<SpriteRenderer>().sprite = Hats.instance.hats[i].GetComponent<SpriteRenderer>().sprite;
 				// Hats that are not unlocked are tinted grey.
-				if (!locked)
+				if (!unlocked)
 				{
 					_icon.GetComponent<SpriteRenderer>().color = new Color(0.35f, 0.35f, 0.35f);
 				}
 			}
 			_icon.transform.localPosition = new Vector3(i * iconsDistanceX, 0);
-			_icon.transform.localScale = Vector3.one * minBallScale;
+			_icon.transform.localScale = Vector3.one * minIconScale;
 			
-			GameObject _hatIcon = new GameObject();
-			_hatIcon.AddComponent<SpriteRenderer>().sprite = Hats.instance.dummy;
-			_hatIcon.transform.SetParent(_icon.transform);
-			_hatIcon.transform.localPosition = new Vector3(0, -23, 0.01f);
-			_hatIcon.transform.localScale = Vector3.one / 3f;
-			if (!locked)
+			GameObject _dummyIcon = new GameObject();
+			_dummyIcon.AddComponent<SpriteRenderer>().sprite = Hats.instance.dummy;
+			_dummyIcon.transform.SetParent(_icon.transform);
+			_dummyIcon.transform.localPosition = new Vector3(0, -23, 0.01f);
+			_dummyIcon.transform.localScale = Vector3.one / 3f;
+			if (!unlocked)
 			{
-				_hatIcon.GetComponent<SpriteRenderer>().color = new Color(0.35f, 0.35f, 0.35f);
+				_dummyIcon.GetComponent<SpriteRenderer>().color = new Color(0.35f, 0.35f, 0.35f);
 			}
 
 			icons.Add(_icon);
-			iconsLocked.Add(locked);
+			iconsUnlocked.Add(unlocked);
 		}
 
 		// Starts the selected icon at full size so it does not grow in on open.
-		icons[currentIcon].transform.localScale = Vector3.one * 3;
+		icons[currentIcon].transform.localScale = Vector3.one * maxIconScale;
 
 		ShowHats();
 
@@ -124,7 +121,7 @@ public class SelectHatState : DNSwipableGameState
 		if (currentIcon >= icons.Count || currentIcon <= -1)
 			return;
 
-		if (iconsLocked[currentIcon])
+		if (iconsUnlocked[currentIcon])
 		{
 			buttonLock.gameObject.SetActive(false);
 			buttonPlay.gameObject.SetActive(true);
@@ -210,15 +207,15 @@ public class SelectHatState : DNSwipableGameState
 		return ret;
 	}
 
-	public void SetCurrentIconWithAnim(int box)
+	public void SetCurrentIconWithAnim(int icon)
 	{
-		currentIcon = box;
+		currentIcon = icon;
 		layer.transform.DOKill();	
 		layer.transform.DOMoveX(-currentIcon * iconsDistanceX, 0.8f).SetEase(Ease.OutQuint);
 		CalcButtonsVisible();
 	}
 
-	public void SetCurrentBall(int icon)
+	public void SetCurrentIcon(int icon)
 	{
         if (currentIcon != icon)
         {
@@ -282,28 +279,28 @@ public class SelectHatState : DNSwipableGameState
 			if (currentIcon == i)
 			{
                 // Scale moves 12 units per second toward the limit, then is clamped to it.
-                if (icons[i].transform.localScale.x < maxBallScale)
+                if (icons[i].transform.localScale.x < maxIconScale)
                     icons[i].transform.localScale += Vector3.one * 12 * dt;
                 else
-                    icons[i].transform.localScale = Vector3.one * maxBallScale;
+                    icons[i].transform.localScale = Vector3.one * maxIconScale;
             }
 			else
 			{
-                if (icons[i].transform.localScale.x > minBallScale)
+                if (icons[i].transform.localScale.x > minIconScale)
                     icons[i].transform.localScale -= Vector3.one * 12 * dt;
 				else
-					icons[i].transform.localScale = Vector3.one * minBallScale;
+					icons[i].transform.localScale = Vector3.one * minIconScale;
             }
         }
 	}
 
 	void OnUpdateLayerPos() {
 		// Nearest icon to the centre, clamped to the list range.
-		int ball = (int)Math.Round(-layer.transform.localPosition.x / iconsDistanceX);
-		if (ball < 0)
-			ball = 0;
-		if (ball > icons.Count - 1)
-			ball = icons.Count - 1;
+		int icon = (int)Math.Round(-layer.transform.localPosition.x / iconsDistanceX);
+		if (icon < 0)
+			icon = 0;
+		if (icon > icons.Count - 1)
+			icon = icons.Count - 1;
 
 		// Hard stops at both ends also cancel inertia, so there is no overshoot.
 		if (layer.transform.localPosition.x >= 0)
@@ -317,7 +314,7 @@ public class SelectHatState : DNSwipableGameState
 			speedX = 0;
 		}
 
-		SetCurrentBall(ball);
+		SetCurrentIcon(icon);
 	}
 
 	void OnPlayTouch()
@@ -341,7 +338,7 @@ public class SelectHatState : DNSwipableGameState
 		DisableAllButtons();
 		MainMenuState.GetInstance().ScrollBack();
 		// PopState runs once the slide-out finishes; hidding blocks input until then.
-		allContainer.transform.DOLocalMoveX(1500, 0.8f).OnComplete(DNStateManager.GetInstance().PopState);
+		allContainer.transform.DOLocalMoveX(Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME).OnComplete(DNStateManager.GetInstance().PopState);
 	}
 
 	public override void OnAndroidBackTouch() {

@@ -39,9 +39,9 @@ public class ShopState : DNGameState
 	/// </summary>
 	private static Section currentMenuItem = Section.Skins;
 
-	public void SetCurrentMenuItem(Section num)
+	public void SetCurrentMenuItem(Section section)
 	{
-		currentMenuItem = num;
+		currentMenuItem = section;
 	}
 
 	public static ShopState GetInstance()
@@ -82,7 +82,7 @@ public class ShopState : DNGameState
 		this.buttonCoinsForAds.gameObject.SetActive(false);
 	}
 
-	private void SetSection(Section num)
+	private void SetSection(Section section)
 	{
 		// Switches on the static field rather than the argument, so callers must set
 		// currentMenuItem first.
@@ -102,7 +102,7 @@ public class ShopState : DNGameState
 
 	public void GoGiftState(int gift_value)
 	{
-		this.allContainer.transform.DOLocalMoveX(-1500f, 0.8f, false);
+		this.allContainer.transform.DOLocalMoveX(-Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME, false);
 		// Pops twice to clear the section sub-state and the shop itself before pushing the gift
 		// state.
 		DNStateManager.GetInstance().PopState();
@@ -138,12 +138,12 @@ public class ShopState : DNGameState
 
 	public void GoMainMenu()
 	{
-		this.allContainer.transform.DOLocalMoveX(1500f, 0.8f, false).OnComplete(DNStateManager.GetInstance().PopState);
+		this.allContainer.transform.DOLocalMoveX(Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME, false).OnComplete(DNStateManager.GetInstance().PopState);
     }
 
 	public void ScrollAllContainerLeft()
 	{
-		this.allContainer.transform.DOLocalMoveX(-1500f, 0.8f, false);
+		this.allContainer.transform.DOLocalMoveX(-Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME, false);
 	}
 
 	/// <summary>

@@ -1,4 +1,3 @@
-using System;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,7 +17,7 @@ public class SkinsState : DNSwipableGameState
 	public CoinsPanel coinsPanel;
 
 	private List<GameObject> icons = new List<GameObject>();
-	private List<bool> iconsLocked = new List<bool>();
+	private List<bool> iconsUnlocked = new List<bool>();
 	private List<SpriteRenderer> outlines = new List<SpriteRenderer>();
 	private bool showing = true;
 	private float touchPoint = 0f;
@@ -30,8 +29,8 @@ public class SkinsState : DNSwipableGameState
 	private const float maxSpeed = 2000f;
 	private const float minSpeed = 350f;
 	private const float iconsDistanceX = 200f;
-	private const float minBallScale = 0.5f;
-	private const float maxBallScale = 1f;
+	private const float minIconScale = 0.5f;
+	private const float maxIconScale = 1f;
 
 	private bool scrolling = false;
 	private bool hidding = false;
@@ -46,55 +45,55 @@ public class SkinsState : DNSwipableGameState
         for (int i = 0; i < GameData.GetInstance().TotalSkinsCount(); i++)
         {
             Sprite skinImage = null;
-            bool flag = GameData.GetInstance().IsSkinUnlocked(i);
+            bool unlocked = GameData.GetInstance().IsSkinUnlocked(i);
             // Locked outfits all share one lock sprite; unlocked ones load skin_i/t-shirt_i.
-            skinImage = Resources.Load<Sprite>((flag ? "skins/skin_" + i + "/t-shirt_" + i : "skins/t-shirt_lock"));
-            GameObject gameObject = new GameObject();
-            gameObject.transform.SetParent(this.skinsLayer);
-            gameObject.AddComponent<SpriteRenderer>().sprite = skinImage;
-            gameObject.transform.localPosition = new Vector3((float)i * 200f, 0f);
-            gameObject.transform.localScale = Vector3.one * 0.5f;
-            GameObject gameObject2 = new GameObject();
-            SpriteRenderer spriteRenderer = gameObject2.AddComponent<SpriteRenderer>();
+            skinImage = Resources.Load<Sprite>((unlocked ? "skins/skin_" + i + "/t-shirt_" + i : "skins/t-shirt_lock"));
+            GameObject icon = new GameObject();
+            icon.transform.SetParent(this.skinsLayer);
+            icon.AddComponent<SpriteRenderer>().sprite = skinImage;
+            icon.transform.localPosition = new Vector3(i * iconsDistanceX, 0f);
+            icon.transform.localScale = Vector3.one * minIconScale;
+            GameObject outlineObject = new GameObject();
+            SpriteRenderer spriteRenderer = outlineObject.AddComponent<SpriteRenderer>();
             spriteRenderer.transform.SetParent(this.skinsLayer);
             spriteRenderer.sprite = Resources.Load<Sprite>("skins/t-shirt_outline");
             // Small z offset keeps the outline apart from the icon at the same x.
-            spriteRenderer.transform.localPosition = new Vector3((float)i * 200f, 0f, 0.01f);
+            spriteRenderer.transform.localPosition = new Vector3(i * iconsDistanceX, 0f, 0.01f);
             spriteRenderer.color = new Color(1f, 1f, 1f, 0f);
             this.outlines.Add(spriteRenderer);
-            this.icons.Add(gameObject);
-            this.iconsLocked.Add(flag);
+            this.icons.Add(icon);
+            this.iconsUnlocked.Add(unlocked);
         }
-        this.icons[this.currentIcon].transform.localScale = Vector3.one * 1f;
+        this.icons[this.currentIcon].transform.localScale = Vector3.one * maxIconScale;
         this.outlines[this.currentIcon].color = new Color(1f, 1f, 1f, 1f);
         this.ShowSkins();
-        this.buttonPlay.SetHandler(new Action(this.OnPlayTouch));
-        this.buttonBack.SetHandler(new Action(this.GoMainMenu));
-        this.buttonLike.SetHandler(new Action(this.OnLikeTouch));
-        this.buttonUnlock.SetHandler(new Action(this.OnUnlockTouch));
+        this.buttonPlay.SetHandler(this.OnPlayTouch);
+        this.buttonBack.SetHandler(this.GoMainMenu);
+        this.buttonLike.SetHandler(this.OnLikeTouch);
+        this.buttonUnlock.SetHandler(this.OnUnlockTouch);
         this.CalcButtonsVisible();
         this.UpdateLogic(0f);
 	}
 
     private void ShowSkins()
     {
-        foreach (GameObject current in this.icons)
+        foreach (GameObject icon in this.icons)
         {
-            SpriteRenderer component = current.GetComponent<SpriteRenderer>();
-            component.color = new Color(1f, 1f, 1f, 0f);
-            component.DOFade(1f, 0.7f).SetDelay(0.4f);
+            SpriteRenderer iconRenderer = icon.GetComponent<SpriteRenderer>();
+            iconRenderer.color = new Color(1f, 1f, 1f, 0f);
+            iconRenderer.DOFade(1f, 0.7f).SetDelay(0.4f);
         }
-        foreach (SpriteRenderer current2 in this.outlines)
+        foreach (SpriteRenderer outline in this.outlines)
         {
-            current2.color = new Color(1f, 1f, 1f, 0f);
+            outline.color = new Color(1f, 1f, 1f, 0f);
         }
         this.outlines[this.currentIcon].DOFade(1f, 0.7f);
-        float num = (float)(-(float)this.currentIcon) * 200f;
+        float targetX = -(float)this.currentIcon * iconsDistanceX;
         // Starts six icons away on the side chosen by IsCurrentSkinInFirstHalf and slides in. For
         // example, skin 2 in the first half starts at -400-1200 = -1600 and moves to -400.
-        float x = GameData.GetInstance().IsCurrentSkinInFirstHalf() ? (num - 200f * 6f) : (num + 200f * 6f);
+        float x = GameData.GetInstance().IsCurrentSkinInFirstHalf() ? (targetX - iconsDistanceX * 6f) : (targetX + iconsDistanceX * 6f);
         this.skinsLayer.transform.localPosition = new Vector3(x, this.skinsLayer.transform.localPosition.y);
-        this.skinsLayer.transform.DOMoveX(num, 0.7f, false).OnComplete(delegate ()
+        this.skinsLayer.transform.DOMoveX(targetX, 0.7f, false).OnComplete(delegate ()
         {
             // Touch and scrolling stay ignored until the slide-in completes.
             this.showing = false;
@@ -111,7 +110,7 @@ public class SkinsState : DNSwipableGameState
         // rejects, so the else branch is the one that runs.
         if (currentIcon - 1 == -10)
         {
-            if (!this.iconsLocked[this.currentIcon])
+            if (!this.iconsUnlocked[this.currentIcon])
             {
                 this.buttonLock.gameObject.SetActive(false);
                 this.buttonPlay.gameObject.SetActive(false);
@@ -124,9 +123,8 @@ public class SkinsState : DNSwipableGameState
         }
         else
         {
-            // iconsLocked holds IsSkinUnlocked, so true here means owned and shows the play
-            // button, while false shows the lock button.
-            if (this.iconsLocked[this.currentIcon])
+            // An owned outfit shows the play button, a locked one the lock button.
+            if (this.iconsUnlocked[this.currentIcon])
             {
                 this.buttonLock.gameObject.SetActive(false);
                 this.buttonPlay.gameObject.SetActive(true);
@@ -167,13 +165,13 @@ public class SkinsState : DNSwipableGameState
             speedX = CalcSpeed().x * 2.5f;
         }
 		this.scrolling = false;
-		if (speedX > 2000f)
+		if (speedX > maxSpeed)
 		{
-			speedX = 2000f;
+			speedX = maxSpeed;
 		}
-		if (speedX < -2000f)
+		if (speedX < -maxSpeed)
 		{
-			speedX = -2000f;
+			speedX = -maxSpeed;
 		}
         // Slow releases snap back to the nearest icon instead of coasting.
         if (System.Math.Abs(speedX) < minSpeed && !this.hidding)
@@ -198,15 +196,15 @@ public class SkinsState : DNSwipableGameState
 		return ShopState.GetInstance().OnMouseDown(pos);
 	}
 
-	public void SetCurrentIconWithAnim(int box)
+	public void SetCurrentIconWithAnim(int icon)
 	{
-		this.currentIcon = box;
+		this.currentIcon = icon;
 		this.skinsLayer.transform.DOKill();
-		this.skinsLayer.transform.DOMoveX(-this.currentIcon * 200f, 0.8f, false).SetEase(Ease.OutQuint);
+		this.skinsLayer.transform.DOMoveX(-this.currentIcon * iconsDistanceX, 0.8f, false).SetEase(Ease.OutQuint);
 		this.CalcButtonsVisible();
 	}
 
-	public void SetCurrentBall(int icon)
+	public void SetCurrentIcon(int icon)
 	{
 		if (this.currentIcon == icon)
 		{
@@ -245,14 +243,14 @@ public class SkinsState : DNSwipableGameState
             }
             // Ceiling of the icon index before and after the move. A change means an icon boundary
             // was crossed.
-            int prevBox = (int)System.Math.Ceiling((double)(-(double)(this.skinsLayer.transform.localPosition.x / 200f)));
+            int prevBox = (int)System.Math.Ceiling(-this.skinsLayer.transform.localPosition.x / iconsDistanceX);
 			this.skinsLayer.transform.localPosition = new Vector3(this.speedX * dt + this.skinsLayer.transform.localPosition.x, this.skinsLayer.transform.localPosition.y, this.skinsLayer.transform.localPosition.z);
-            int currentBox = (int)System.Math.Ceiling((double)(-(double)(this.skinsLayer.transform.localPosition.x / 200f)));
+            int currentBox = (int)System.Math.Ceiling(-this.skinsLayer.transform.localPosition.x / iconsDistanceX);
             // Once below minSpeed, the first boundary crossing snaps the layer to the current icon
             // and stops it.
             if (prevBox != currentBox && System.Math.Abs(speedX) < minSpeed)
             {
-                this.skinsLayer.transform.localPosition = new Vector3(-currentIcon * 200f, this.skinsLayer.transform.localPosition.y, this.skinsLayer.transform.localPosition.z);
+                this.skinsLayer.transform.localPosition = new Vector3(-currentIcon * iconsDistanceX, this.skinsLayer.transform.localPosition.y, this.skinsLayer.transform.localPosition.z);
                 this.speedX = 0f;
             }
 		}
@@ -262,7 +260,7 @@ public class SkinsState : DNSwipableGameState
 			
 			if (this.currentIcon == i)
 			{
-				if (this.icons[i].transform.localScale.x < 1f)
+				if (this.icons[i].transform.localScale.x < maxIconScale)
 				{
 					// Grows or shrinks at 6 scale units per second between 0.5 and 1. For example,
 					// from 0.5 it reaches 1 in about 0.083 s.
@@ -270,22 +268,22 @@ public class SkinsState : DNSwipableGameState
 				}
 				else
 				{
-					this.icons[i].transform.localScale = Vector3.one * 1f;
+					this.icons[i].transform.localScale = Vector3.one * maxIconScale;
                 }
             }
             else
             {
-                if (this.icons[i].transform.localScale.x > 0.5f)
+                if (this.icons[i].transform.localScale.x > minIconScale)
                 {
 					this.icons[i].transform.localScale -= Vector3.one * 6f * 1f * dt;
 				}
 				else
 				{
-					this.icons[i].transform.localScale = Vector3.one * 0.5f;
+					this.icons[i].transform.localScale = Vector3.one * minIconScale;
                 }
             }
 			// Outline alpha follows scale: 0 at scale 0.5 and 1 at scale 1.
-			float a = (this.icons[i].transform.localScale.x - 0.5f) / (1f - 0.5f);
+			float a = (this.icons[i].transform.localScale.x - minIconScale) / (maxIconScale - minIconScale);
 			this.outlines[i].color = new Color(1f, 1f, 1f, a);
 		}
 	}
@@ -294,26 +292,26 @@ public class SkinsState : DNSwipableGameState
 	{
 		// Rounds to the nearest icon and clamps it to 0..Count-1; the layer itself is clamped
 		// between 0 and -200*(Count-1), and speed is zeroed there.
-		int num = (int)System.Math.Round((double)(-(double)(this.skinsLayer.transform.localPosition.x / 200f)));
-		if (num < 0)
+		int nearestIcon = (int)System.Math.Round(-this.skinsLayer.transform.localPosition.x / iconsDistanceX);
+		if (nearestIcon < 0)
 		{
-			num = 0;
+			nearestIcon = 0;
 		}
-		if (num > this.icons.Count - 1)
+		if (nearestIcon > this.icons.Count - 1)
 		{
-			num = this.icons.Count - 1;
+			nearestIcon = this.icons.Count - 1;
 		}
 		if (this.skinsLayer.transform.localPosition.x >= 0f)
 		{
 			this.skinsLayer.transform.localPosition = new Vector3(0f, this.skinsLayer.transform.localPosition.y);
 			this.speedX = 0f;
 		}
-		if (this.skinsLayer.transform.localPosition.x <= -200f * (float)(this.icons.Count - 1))
+		if (this.skinsLayer.transform.localPosition.x <= -iconsDistanceX * (this.icons.Count - 1))
 		{
-			this.skinsLayer.transform.localPosition = new Vector3(-200f * (float)(this.icons.Count - 1), this.skinsLayer.transform.localPosition.y);
+			this.skinsLayer.transform.localPosition = new Vector3(-iconsDistanceX * (this.icons.Count - 1), this.skinsLayer.transform.localPosition.y);
 			this.speedX = 0f;
 		}
-		this.SetCurrentBall(num);
+		this.SetCurrentIcon(nearestIcon);
 	}
 
 	private void OnPlayTouch()
@@ -325,21 +323,21 @@ public class SkinsState : DNSwipableGameState
 	private void GoMainMenu()
 	{
 		this.hidding = true;
-		foreach (GameObject current in this.icons)
+		foreach (GameObject icon in this.icons)
 		{
-			current.GetComponent<SpriteRenderer>().DOKill();
-			current.GetComponent<SpriteRenderer>().DOFade(0f, 0.35f);
+			icon.GetComponent<SpriteRenderer>().DOKill();
+			icon.GetComponent<SpriteRenderer>().DOFade(0f, 0.35f);
 		}
-		foreach (SpriteRenderer current2 in this.outlines)
+		foreach (SpriteRenderer outline in this.outlines)
 		{
-			current2.DOKill();
-			current2.DOFade(0f, 0.35f);
+			outline.DOKill();
+			outline.DOFade(0f, 0.35f);
 		}
 		this.DisableAllButtons();
 		MainMenuState.GetInstance().ScrollBack();
 		// Both this container and the shop container slide out; only this tween's completion pops
 		// a state.
-		this.allContainer.transform.DOLocalMoveX(1500f, 0.8f, false).OnComplete(DNStateManager.GetInstance().PopState);
+		this.allContainer.transform.DOLocalMoveX(Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME, false).OnComplete(DNStateManager.GetInstance().PopState);
 		ShopState.GetInstance().GoMainMenu();
 	}
 
@@ -350,7 +348,7 @@ public class SkinsState : DNSwipableGameState
 	private void OnUnclockFacebookBall()
 	{
         this.DisableAllButtons();
-		this.AddGameObject(new DNTimer(new Action(this.UpdateState), 0.01f, 1));
+		this.AddGameObject(new DNTimer(this.UpdateState, 0.01f, 1));
 	}
 
     private void UpdateState()
@@ -368,17 +366,17 @@ public class SkinsState : DNSwipableGameState
 			this.hidding = true;
 			ShopState.GetInstance().ScrollAllContainerLeft();
 			// The random skin is picked and the state pushed only after the 0.8 s slide finishes.
-			this.allContainer.transform.DOLocalMoveX(-1500f, 0.8f, false).OnComplete(new TweenCallback(this.OnUnlockNewSkinTransitionComplete));
+			this.allContainer.transform.DOLocalMoveX(-Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME, false).OnComplete(this.OnUnlockNewSkinTransitionComplete);
 			PlayState.GetInstance().ScrollToEmptyLevel(Constants.OFFSET_RIGHT);
-			foreach (GameObject current in this.icons)
+			foreach (GameObject icon in this.icons)
 			{
-				current.GetComponent<SpriteRenderer>().DOKill();
-				current.GetComponent<SpriteRenderer>().DOFade(0f, 0.3f);
+				icon.GetComponent<SpriteRenderer>().DOKill();
+				icon.GetComponent<SpriteRenderer>().DOFade(0f, 0.3f);
 			}
-			foreach (SpriteRenderer current2 in this.outlines)
+			foreach (SpriteRenderer outline in this.outlines)
 			{
-				current2.DOKill();
-				current2.DOFade(0f, 0.3f);
+				outline.DOKill();
+				outline.DOFade(0f, 0.3f);
 			}
         }
         else

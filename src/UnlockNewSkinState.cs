@@ -64,12 +64,12 @@ public class UnlockNewSkinState : DNGameState
 			// go to play state
 			RunHideGuiTweens();
 
-			container.transform.DOLocalMoveX(1500, 0.8f).SetEase(Ease.OutQuart);
+			container.transform.DOLocalMoveX(Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME).SetEase(Ease.OutQuart);
 
 			PlayState.GetInstance().ScrollToFirstLevel();
 
 			// The state change waits for the 0.8 s slide-out to finish.
-			AddGameObject(new DNTimer(ChangeToMainMenuState, 0.8f, 1));
+			AddGameObject(new DNTimer(ChangeToMainMenuState, Constants.INTERFACE_TRANSITION_TIME, 1));
 
 		}
 	}

@@ -62,7 +62,7 @@ public class UpgradesState : DNGameState
 		MainMenuState.GetInstance().ScrollBack();
 		// The state pops only after the 0.8 s slide-off; buttons are disabled first so no purchase
 		// can start during it.
-		allContainer.transform.DOLocalMoveX(1500, 0.8f).OnComplete(DNStateManager.GetInstance().PopState);
+		allContainer.transform.DOLocalMoveX(Constants.HOR_SCROLL_TRANSITION_VALUE, Constants.INTERFACE_TRANSITION_TIME).OnComplete(DNStateManager.GetInstance().PopState);
 
 		ShopState.GetInstance().GoMainMenu();
 	}
