@@ -19,13 +19,13 @@ public class ChallengeToPlayStateTransitionState : DNGameState {
 	}
 
 	public override void Init() {
-		SpriteRenderer spriteRenderer = Utils.CreateSprite("white");
+		SpriteRenderer white = Utils.CreateSprite("white");
 		// The sprite is sized to 1000 wide and one screen height tall, whatever the sprite's own
 		// size.
-		spriteRenderer.transform.localScale = new Vector3(1000f / spriteRenderer.bounds.size.x, Constants.SCREEN_HEIGHT / spriteRenderer.bounds.size.y);
-		spriteRenderer.color = new Color(1f, 1f, 1f, 0f);
-		spriteRenderer.DOFade(1f, transitionTime).OnComplete(OnEndShow);
-		Utils.InitZ(spriteRenderer.transform);
+		white.transform.localScale = new Vector3(Constants.FIELD_WIDTH / white.bounds.size.x, Constants.SCREEN_HEIGHT / white.bounds.size.y);
+		white.color = new Color(1f, 1f, 1f, 0f);
+		white.DOFade(1f, transitionTime).OnComplete(OnEndShow);
+		Utils.InitZ(white.transform);
 	}
 
 	/// <summary>

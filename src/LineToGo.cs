@@ -15,7 +15,7 @@ public class LineToGo : LineMessageBase
 	void UpdateText ()
 	{
 		// Coins are shown out of a fixed 200.
-		textObject.GetComponent<Text>().text = (coins).ToString() + "/" + 200;
+		textObject.GetComponent<Text>().text = coins.ToString() + "/" + 200;
 
 	}
 

@@ -44,12 +44,12 @@ public sealed class MessageResolver : EmptyUpdatable {
 
 	public MessageResolver() {
 		showedMessages = new MessageBase[maxLines];
-		List<MessageBase> list = new List<MessageBase>();
-		list.Add(new MessageUnlockHero());
-		list.Add(new MessageGift());
-		list.Add(new MessageToGo());
-		list.Add(new MessageGiftTimer());
-		messages = list;
+		messages = new List<MessageBase>{
+			new MessageUnlockHero(),
+			new MessageGift(),
+			new MessageToGo(),
+			new MessageGiftTimer()
+		};
 		colors = new Color[]{
 			Utils.ToUnityColor(0xF7B14DU),
 			Utils.ToUnityColor(0x38D8FFU),
@@ -72,25 +72,25 @@ public sealed class MessageResolver : EmptyUpdatable {
 				return null;
 			}
 		}
-		int num = -1;
+		int freeSlot = -1;
 		for (int j = 0; j < showedMessages.Length; j++) {
 			if (showedMessages[j] == null) {
-				num = j;
+				freeSlot = j;
 				break;
 			}
 		}
-		if (num == -1) {
+		if (freeSlot == -1) {
 			return null;
 		}
 		// Each line starts 0.2 s after the previous one was scheduled. For example, two calls at
 		// liveTime 0 give delays of 0.9 s and 1.1 s.
-		float num2 = lastShowLineTime - liveTime + 0.2f;
+		float delay = lastShowLineTime - liveTime + 0.2f;
 		// After more than 1 s without a new line, the delay resets to a fixed 0.5 s.
 		if (liveTime - lastShowLineTime > 1f) {
-			num2 = 0.5f;
+			delay = 0.5f;
 		}
-		lastShowLineTime = liveTime + num2;
-		float num3 = 0.25f;
+		lastShowLineTime = liveTime + delay;
+		float duration = 0.25f;
 		string lineAssetName = message.GetLineAssetName();
 		LineMessageBase lineMessageBase = Utils.CreateResource(lineAssetName).GetComponent<LineMessageBase>();
 		lineMessageBase.SetMessage(message);
@@ -100,15 +100,15 @@ public sealed class MessageResolver : EmptyUpdatable {
 		lineMessageBase.transform.SetParent(parentTransform);
 		// The colour is chosen by slot index, so it depends on the slot, not on the kind of
 		// message.
-		lineMessageBase.InitBackground(colors[num]);
-		showedMessages[num] = message;
+		lineMessageBase.InitBackground(colors[freeSlot]);
+		showedMessages[freeSlot] = message;
 		// Starts 1000 units off to the left at the slot's Y and slides to x = 0 after the stagger
 		// delay.
-		lineMessageBase.transform.localPosition = new Vector3(-1000f, linePositionsY[num], -0.1f);
-		lineMessageBase.transform.DOLocalMoveX(0f, num3, false).SetDelay(num2);
+		lineMessageBase.transform.localPosition = new Vector3(-1000f, linePositionsY[freeSlot], -0.1f);
+		lineMessageBase.transform.DOLocalMoveX(0f, duration, false).SetDelay(delay);
 		RunAllShowTweens(lineMessageBase.transform);
 		lineMessageBase.transform.localScale = new Vector3(1f, 0f, 1f);
-		lineMessageBase.transform.DOScaleY(1f, num3).SetDelay(num2);
+		lineMessageBase.transform.DOScaleY(1f, duration).SetDelay(delay);
 		lineMessageBase.Init();
 		message.OnShowLine();
 		return lineMessageBase;
@@ -127,9 +127,9 @@ public sealed class MessageResolver : EmptyUpdatable {
 				showedMessages[i] = null;
 			}
 		}
-		float num = 0.25f;
-		line.transform.DOLocalMoveX(1000f, num, false).SetDelay(delay);
-		line.transform.DOScaleY(0f, num).SetDelay(delay).OnComplete(delegate {
+		float duration = 0.25f;
+		line.transform.DOLocalMoveX(1000f, duration, false).SetDelay(delay);
+		line.transform.DOScaleY(0f, duration).SetDelay(delay).OnComplete(delegate {
 			UnityEngine.Object.Destroy(line.gameObject);
 		});
 		line.OnHideLine();
@@ -153,8 +153,8 @@ public sealed class MessageResolver : EmptyUpdatable {
 		CalcLinesY();
 		// Every message needs the resolver before its handlers run, because they call back into
 		// it.
-		foreach (MessageBase current in messages) {
-			current.SetResolver(this);
+		foreach (MessageBase message in messages) {
+			message.SetResolver(this);
 		}
 		for (int i = 0; i < messages.Count; i++) {
 			messages[i].OnGamePlayFinished();
@@ -164,13 +164,13 @@ public sealed class MessageResolver : EmptyUpdatable {
 	private void CalcLinesY() {
 		// With 175 spacing this gives 245, 70 and -105. The swap below makes slot 0 the middle row
 		// (70) and slot 1 the top row (245).
-		float num = LINES_DISTANCE * (maxLines - 1);
+		float totalHeight = LINES_DISTANCE * (maxLines - 1);
 		for (int i = 0; i < maxLines; i++) {
-			linePositionsY[i] = num / 2f - LINES_DISTANCE * i + 70f;
+			linePositionsY[i] = totalHeight / 2f - LINES_DISTANCE * i + 70f;
 		}
-		float num2 = linePositionsY[1];
+		float swap = linePositionsY[1];
 		linePositionsY[1] = linePositionsY[0];
-		linePositionsY[0] = num2;
+		linePositionsY[0] = swap;
 	}
 
 	/// <summary>
@@ -182,25 +182,23 @@ public sealed class MessageResolver : EmptyUpdatable {
 			return;
 		}
 		if (transform.childCount > 0) {
-			foreach (Transform transform2 in transform) {
-				DNShowGuiTweenBase[] components = transform2.GetComponents<DNShowGuiTweenBase>();
-				for (int j = 0; j < components.Length; j++) {
-					DNShowGuiTweenBase dNShowGuiTweenBase = components[j];
-					dNShowGuiTweenBase.Run();
+			foreach (Transform child in transform) {
+				foreach (DNShowGuiTweenBase tween in child.GetComponents<DNShowGuiTweenBase>()) {
+					tween.Run();
 				}
-				RunAllShowTweens(transform2.transform);
-				DNGuiObject component = transform2.GetComponent<DNGuiObject>();
-				if (component) {
-					LoseState.GetInstance().AddGameObject(component);
-					LoseState.GetInstance().AddGuiObject(component);
+				RunAllShowTweens(child.transform);
+				DNGuiObject guiObject = child.GetComponent<DNGuiObject>();
+				if (guiObject) {
+					LoseState.GetInstance().AddGameObject(guiObject);
+					LoseState.GetInstance().AddGuiObject(guiObject);
 				}
 			}
 		}
 	}
 
 	public void SendMessage(Event e) {
-		foreach (MessageBase current in messages) {
-			current.HangleMessage(e);
+		foreach (MessageBase message in messages) {
+			message.HangleMessage(e);
 		}
 	}
 
@@ -221,9 +219,7 @@ public sealed class MessageResolver : EmptyUpdatable {
 	/// </summary>
 	public void HideAllLines() {
 		disabled = true;
-		MessageBase[] array = showedMessages;
-		for (int i = 0; i < array.Length; i++) {
-			MessageBase messageBase = array[i];
+		foreach (MessageBase messageBase in showedMessages) {
 			if (messageBase != null) {
 				LineMessageBase line = messageBase.GetLine();
 				if (line) {

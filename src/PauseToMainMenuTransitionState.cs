@@ -7,12 +7,12 @@ public class PauseToMainMenuTransitionState : DNGameState
     /// Used by both the fade-in and the following ShadeOutState. Change it with SetTransitionTime
     /// before Init runs.
     /// </summary>
-    private float transitionTime = 0.7f;
+    private float transitionTime = Constants.TRANSITION_TIME;
 
     public override void Init()
     {
         SpriteRenderer white = Utils.CreateSprite("white");
-        white.transform.localScale = new Vector3(1000 / white.bounds.size.x, Constants.SCREEN_HEIGHT / white.bounds.size.y);
+        white.transform.localScale = new Vector3(Constants.FIELD_WIDTH / white.bounds.size.x, Constants.SCREEN_HEIGHT / white.bounds.size.y);
         white.color = new Color(1f, 1f, 1f, 0f);
         white.DOFade(1f, transitionTime).OnComplete(OnEndShow);
         Utils.InitZ(white.transform);        

@@ -15,9 +15,9 @@ public class ShadeInNoShadeOutState : DNGameState
 	public override void Init()
 	{
 		SpriteRenderer white = Utils.CreateSprite("white");
-		white.transform.localScale = new Vector3(1000 / white.bounds.size.x, Constants.SCREEN_HEIGHT / white.bounds.size.y);
+		white.transform.localScale = new Vector3(Constants.FIELD_WIDTH / white.bounds.size.x, Constants.SCREEN_HEIGHT / white.bounds.size.y);
 		white.color = new Color(1, 1, 1, 0);
-		white.DOFade(1, 0.7f).OnComplete(OnEndShow);
+		white.DOFade(1, Constants.TRANSITION_TIME).OnComplete(OnEndShow);
 		Utils.InitZ(white.transform);
 	}
 

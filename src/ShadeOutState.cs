@@ -8,7 +8,7 @@ public class ShadeOutState : DNGameState
 {
 	SpriteRenderer white;
 
-	float transitionTime = 0.7f;
+	float transitionTime = Constants.TRANSITION_TIME;
 	public ShadeOutState() : base()
 	{
 	}
@@ -16,7 +16,7 @@ public class ShadeOutState : DNGameState
 	public override void Init()
 	{
 		white = Utils.CreateSprite("white");
-		white.transform.localScale = new Vector3(1000 / white.bounds.size.x, Constants.SCREEN_HEIGHT / white.bounds.size.y);
+		white.transform.localScale = new Vector3(Constants.FIELD_WIDTH / white.bounds.size.x, Constants.SCREEN_HEIGHT / white.bounds.size.y);
 
 		white.DOFade(0, transitionTime).SetEase(Ease.Linear).OnComplete(OnEndShow);
 		Utils.InitZ(white.transform);

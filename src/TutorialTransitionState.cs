@@ -15,7 +15,7 @@ public class TutorialTransitionState : DNGameState
 		SpriteRenderer white = Utils.CreateSprite("white");
 		// Width is fixed at 1000 units and height at the screen height, scaled from the sprite's
 		// own size so any source image fills it.
-		white.transform.localScale = new Vector3(1000/white.bounds.size.x, Constants.SCREEN_HEIGHT/white.bounds.size.y);
+		white.transform.localScale = new Vector3(Constants.FIELD_WIDTH/white.bounds.size.x, Constants.SCREEN_HEIGHT/white.bounds.size.y);
 		white.color = new Color(1,1,1,0);
 
 		white.DOFade(1, transitionTime).OnComplete(OnEndShow);
