@@ -8,7 +8,7 @@ public class DNAnimatorShowButtonAlpha : DNShowGuiTweenBase
     override public void Run()
     {
         DNGuiObject guiObject = GetComponent<DNGuiObject>();
-        if (guiObject)
+        if (!!guiObject)
         {
             guiObject.RunShowWithAlphaAnim(delay);
 
